@@ -1,0 +1,96 @@
+using System.Collections;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class AppNewVersionPopup : SSController {
+	
+	public delegate void OnOkButtonPressedDelegate();
+	public OnOkButtonPressedDelegate onOkButtonPressed;
+	
+	[SerializeField] GameObject canvas;
+	Animator popupAnimationController;
+	
+	bool isAssetBundleLoaded = false;
+	
+	private static AppNewVersionPopup instance;
+	public static AppNewVersionPopup GetInstance() {
+		return instance;
+	}
+	
+	public override void Awake() {
+		base.Awake();
+		// Not cached, so the popup is rebuilt when shown again.
+		IsCache = false; //rescue to reload when back
+		instance = this;
+	}
+
+	public override void Start() {
+		StartCoroutine(AssetBundleLoader.GetInstance().LoadAsset(AssetBundleLoader.AssetType.Map));
+		// base.Start runs only after the bundle has loaded and the panel exists, so the
+		// controller's own start logic never sees a missing panel or animator.
+		StartCoroutine(AssetBundleLoader.GetInstance().WhenLoaded(AssetBundleLoader.AssetType.Map, () => {
+			LoadQuitPanel();
+			// Set after LoadQuitPanel so OnSetWaitLoaded cannot reach SetBool before the animator
+			// is assigned.
+			isAssetBundleLoaded = true;
+			base.Start();
+		}));
+	}
+
+	private void LoadQuitPanel() {
+		GameObject quitPanel = (GameObject) AssetBundleLoader.GetInstance().LoadObject("AppNewVersionPanel");
+		GameObject quitPanelInstantiate = (GameObject) Instantiate(quitPanel, new Vector3(0, 0, 0), Quaternion.identity);
+		quitPanelInstantiate.transform.SetParent(canvas.transform, false);
+
+		// Takes the first Animator under the canvas, so the loaded panel is assumed to be the only
+		// one that has one.
+		popupAnimationController = canvas.GetComponentInChildren<Animator>();
+
+		var closeButton = quitPanelInstantiate.transform.Find("BackgroundPanel/CloseButton").gameObject.GetComponent<Button>();
+		closeButton.onClick.AddListener(OnCloseButtonPressed);
+
+		var okButton = quitPanelInstantiate.transform.Find("BackgroundPanel/OkButton").gameObject.GetComponent<Button>();
+		okButton.onClick.AddListener(OnOkButtonPressed);
+	}
+
+	public override void OnStartWithoutSceneManager() {
+		
+	}
+
+	public override void OnSet(object data) {
+		StartCoroutine(OnSetWaitLoaded(data));
+	}
+
+	/// <summary>
+	/// OnSet can arrive before the bundle finishes loading; this waits a frame at a time until it
+	/// has.
+	/// </summary>
+	private IEnumerator OnSetWaitLoaded(object data) {
+		while(!isAssetBundleLoaded) yield return null;
+		popupAnimationController.SetBool("Show", true);
+	}
+
+	public void OnCloseButtonPressed() {
+		SoundManager.GetInstance().PlayButtonPressed();
+		popupAnimationController.SetBool("Show", false);
+		StartCoroutine(CloseDelay());
+	}
+
+	public void OnOkButtonPressed () {
+		if (onOkButtonPressed != null) {
+			onOkButtonPressed();
+		}
+	}
+
+	private IEnumerator CloseDelay() {
+		// The one-second wait lets the hide animation play before the popup is closed.
+		yield return new WaitForSeconds(1f);
+		
+		SSSceneManager.Instance.Close(false, null);
+	}
+
+	public override void OnKeyBack() {
+
+	}
+}

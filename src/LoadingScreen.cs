@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using MonsterSandwich;
+
+/// <summary>
+/// Screen controller that adds no behavior of its own.
+/// </summary>
+public class LoadingScreen : SSController {
+	public LoadingScreen() {
+	}
+}

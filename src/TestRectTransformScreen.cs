@@ -1,0 +1,6 @@
+using UnityEngine;
+using DG.Tweening;
+
+[RequireComponent (typeof (DigitsManager))]
+public class TestRectTransformScreen : SSController {
+}
