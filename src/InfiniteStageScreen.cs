@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
-using MonsterSandwich;
 using MonsterSandwichStageMaker;
 using MonsterSandwichStageMaker.System;
 using MonsterSandwichStageMaker.Utils;

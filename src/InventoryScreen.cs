@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UniRx;
-using MonsterSandwich;
 using NCMB;
 
 public class InventoryScreen : SSController {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using MonsterSandwich;
 
 /// <summary>
 /// Screen controller that adds no behavior of its own.

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
 using DG.Tweening.Plugins.Options;
-using MonsterSandwich;
 
 public class MapScreenData {
 	public int lastClearedStage;

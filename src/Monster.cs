@@ -121,7 +121,7 @@ public class Monster : MonoBehaviour
 			transform.localScale = faceToLeft;
 			animator.SetTrigger ("attackRight");
 
-		} else if (direction == GridPos.Direction.VerticalUp) {
+		} else if (direction == GridPos.Direction.VerticalTop) {
 
 			animator.SetTrigger ("attackUp");
 

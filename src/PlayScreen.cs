@@ -92,12 +92,12 @@ public class PlayScreen : SSController
 
     protected virtual void LoadResultPanels()
     {
-        clearPanel = ApplyResultPanel(AssetBundleLoader.GetInstance().LoadObject("ClearPanel"), new Vector3(-2000, 1000, 0));
+        clearPanel = ApplyResultPanel((GameObject)AssetBundleLoader.GetInstance().LoadObject("ClearPanel"), new Vector3(-2000, 1000, 0));
         clearPanelScript = clearPanel.GetComponent<ClearPanel>();
         var clearPanelButtons = clearPanel.GetComponentsInChildren<Button>();
         SetClearButtons(clearPanelButtons);
 
-        failPanel = ApplyResultPanel(AssetBundleLoader.GetInstance().LoadObject("FailPanel"), new Vector3(-2000, 1000, 0));
+        failPanel = ApplyResultPanel((GameObject)AssetBundleLoader.GetInstance().LoadObject("FailPanel"), new Vector3(-2000, 1000, 0));
         Button failButton = failPanel.GetComponentInChildren<Button>();
         SetFailButton(failButton);
 

@@ -1,0 +1,8 @@
+namespace MonsterSandwichStageMaker.Monsters
+{
+	enum MonsterColor
+	{
+		Blue,
+		Red
+	}
+}
