@@ -262,7 +262,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Runs the coroutine up to its next wait. A yielded IEnumerator runs nested, right away.
+        /// Runs the coroutine up to its next wait. A yielded IEnumerator runs nested, right away;
+        /// a coroutine that ends resumes at once those that wait for it.
         /// </summary>
         static void Step(Coroutine c)
         {
@@ -272,7 +273,7 @@ namespace UnityEngine
                 if (c.stack.Count == 0)
                 {
                     c.done = true;
-                    return;
+                    break;
                 }
                 IEnumerator top = c.stack.Peek();
                 bool more;
@@ -284,7 +285,7 @@ namespace UnityEngine
                 {
                     Debug.LogException(e);
                     c.done = true;
-                    return;
+                    break;
                 }
                 if (!more)
                 {
@@ -297,8 +298,19 @@ namespace UnityEngine
                     c.stack.Push(nested);
                     continue;
                 }
+                if (yielded is Coroutine other && other.done)
+                {
+                    continue;
+                }
                 c.Wait(yielded);
                 return;
+            }
+            foreach (Coroutine waiting in coroutines.ToArray())
+            {
+                if (waiting.waitFor == c && IsRunning(waiting))
+                {
+                    Step(waiting);
+                }
             }
         }
 

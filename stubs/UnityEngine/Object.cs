@@ -375,9 +375,13 @@ namespace UnityEngine
             }
             foreach (Component c in components.ToArray())
             {
-                Engine.DestroyComponent(c);
+                if (!(c is Transform))
+                {
+                    Engine.DestroyComponent(c);
+                }
             }
             transform.Attach(null);
+            transform.isDestroyed = true;
             isDestroyed = true;
         }
     }
