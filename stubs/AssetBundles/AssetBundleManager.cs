@@ -93,19 +93,24 @@ namespace AssetBundles
             served[assetBundleName + "/" + assetName] = asset;
         }
 
+        /// <summary>
+        /// An object served for the asset comes first; otherwise the file is read once while its
+        /// bundle stays loaded.
+        /// </summary>
         public static AssetBundleLoadAssetOperation LoadAssetAsync(string assetBundleName, string assetName, Type type)
         {
+            if (served.TryGetValue(assetBundleName + "/" + assetName, out Object asset))
+            {
+                return new AssetBundleLoadAssetOperation(asset);
+            }
             if (!loadedBundles.TryGetValue(assetBundleName, out Dictionary<string, Object> bundle))
             {
                 bundle = new Dictionary<string, Object>();
                 loadedBundles[assetBundleName] = bundle;
             }
-            if (!bundle.TryGetValue(assetName, out Object asset))
+            if (!bundle.TryGetValue(assetName, out asset) && sourceFolder != null)
             {
-                if (!served.TryGetValue(assetBundleName + "/" + assetName, out asset) && sourceFolder != null)
-                {
-                    asset = Resources.LoadFile(Path.Combine(sourceFolder, assetBundleName, assetName), type);
-                }
+                asset = Resources.LoadFile(Path.Combine(sourceFolder, assetBundleName, assetName), type);
                 bundle[assetName] = asset;
             }
             return new AssetBundleLoadAssetOperation(asset);

@@ -147,7 +147,6 @@ namespace UnityEngine
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class Screen
@@ -215,11 +214,6 @@ namespace UnityEngine
         public static void LogFormat(string format, params object[] args)
         {
             Write(Console.Out, string.Format(format, args));
-        }
-
-        public static void LogWarning(object message)
-        {
-            Write(Console.Out, message);
         }
 
         public static void LogError(object message)

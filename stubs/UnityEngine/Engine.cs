@@ -17,11 +17,13 @@ namespace UnityEngine
 
         /// <summary>
         /// Runs one frame of the given length in seconds: Start for new behaviours, Update, the
-        /// coroutines that are due, the end-of-frame waits, then the destruction asked for.
-        /// An exception in a script is logged and the frame goes on.
+        /// coroutines that are due, the end-of-frame waits, then the destruction asked for. What
+        /// was destroyed between two frames is gone before the frame starts. An exception in a
+        /// script is logged and the frame goes on.
         /// </summary>
         public static void RunFrame(float deltaTime)
         {
+            DestroyPending();
             Time.Advance(deltaTime);
             foreach (MonoBehaviour b in behaviours.ToArray())
             {
@@ -52,12 +54,17 @@ namespace UnityEngine
                     Step(c);
                 }
             }
+            DestroyPending();
+            coroutines.RemoveAll(c => c.done);
+        }
+
+        static void DestroyPending()
+        {
             foreach (Object obj in pendingDestroy.ToArray())
             {
                 DestroyObject(obj);
             }
             pendingDestroy.Clear();
-            coroutines.RemoveAll(c => c.done);
         }
 
         internal static void ScheduleDestroy(Object obj)
@@ -223,7 +230,7 @@ namespace UnityEngine
             }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName = null)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -235,7 +242,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.gameObject.name + "' is inactive!");
                 return null;
             }
-            var coroutine = new Coroutine(owner, routine, methodName);
+            var coroutine = new Coroutine(owner, routine);
             coroutines.Add(coroutine);
             Step(coroutine);
             return coroutine;
@@ -319,7 +326,7 @@ namespace UnityEngine
             MethodInfo method = FindMethod(b.GetType(), message, 0);
             if (method != null && Invoke(b, method, null) is IEnumerator routine)
             {
-                StartCoroutine(b, routine, message);
+                StartCoroutine(b, routine);
             }
         }
 
@@ -371,18 +378,16 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator root;
-        internal readonly string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitFor;
         internal float resumeAt;
         internal int lastStepFrame;
         internal bool done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator root, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
             this.owner = owner;
             this.root = root;
-            this.methodName = methodName;
             stack.Push(root);
         }
 

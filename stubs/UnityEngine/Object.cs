@@ -16,11 +16,6 @@ namespace UnityEngine
 
         public string name { get; set; }
 
-        public int GetInstanceID()
-        {
-            return instanceId;
-        }
-
         /// <summary>
         /// As in the engine, a destroyed object compares equal to null and tests false.
         /// </summary>
@@ -400,8 +395,6 @@ namespace UnityEngine
             get { return gameObject_.transform; }
         }
 
-        public string tag { get; set; }
-
         internal void AttachTo(GameObject owner)
         {
             gameObject_ = owner;
@@ -495,7 +488,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return Engine.StartCoroutine(this, (IEnumerator)method.Invoke(this, null), methodName);
+            return Engine.StartCoroutine(this, (IEnumerator)method.Invoke(this, null));
         }
 
         public void StopCoroutine(IEnumerator routine)
@@ -503,19 +496,5 @@ namespace UnityEngine
             Engine.StopCoroutines(this, c => c.root == routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            Engine.StopCoroutines(this, c => c == routine);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            Engine.StopCoroutines(this, c => c.methodName == methodName);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this, c => true);
-        }
     }
 }

@@ -36,7 +36,7 @@ namespace UnityEngine
     /// <summary>
     /// Downloads url in the background; keeps a coroutine waiting until it is done.
     /// </summary>
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         readonly Task<byte[]> download;
 
@@ -63,10 +63,6 @@ namespace UnityEngine
         public byte[] bytes
         {
             get { return download.IsCompletedSuccessfully ? download.Result : new byte[0]; }
-        }
-
-        public void Dispose()
-        {
         }
     }
 }

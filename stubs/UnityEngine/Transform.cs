@@ -13,7 +13,6 @@ namespace UnityEngine
 
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
 
         public Vector3 lossyScale
         {
@@ -114,11 +113,6 @@ namespace UnityEngine
             return current;
         }
 
-        public int GetSiblingIndex()
-        {
-            return parent_ == null ? 0 : parent_.children.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (parent_ != null)
@@ -131,11 +125,6 @@ namespace UnityEngine
         public void SetAsLastSibling()
         {
             SetSiblingIndex(int.MaxValue);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
         }
 
         /// <summary>
