@@ -167,7 +167,7 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 from = Vector3.zero;
-            var tweener = new Tweener(target, duration, () => from = target.localScale, t => target.localScale = Vector3.Lerp(from, endValue, t));
+            var tweener = new Tweener(target, duration, () => from = target.localScale, t => target.localScale = t < 1f ? Vector3.Lerp(from, endValue, t) : endValue);
             DOTween.Play(tweener);
             return tweener;
         }
@@ -180,7 +180,7 @@ namespace DG.Tweening
         public static Tweener DOColor(this Graphic target, Color endValue, float duration)
         {
             Color from = Color.clear;
-            var tweener = new Tweener(target, duration, () => from = target.color, t => target.color = Color.Lerp(from, endValue, t));
+            var tweener = new Tweener(target, duration, () => from = target.color, t => target.color = t < 1f ? Color.Lerp(from, endValue, t) : endValue);
             DOTween.Play(tweener);
             return tweener;
         }

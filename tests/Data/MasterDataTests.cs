@@ -1,4 +1,5 @@
 using System;
+using UnityEngine.UI;
 using Xunit;
 
 public class MasterDataTests : PlayScene
@@ -25,6 +26,30 @@ public class MasterDataTests : PlayScene
             Assert.All(stage.targets, target => Assert.InRange(types[target.rowIdx * stage.column + target.columnIdx], 1, 8));
         }
         Assert.True(StageManager.GetInstance().LoadStage(1).tutorial);
+
+        grid.Load(StageManager.GetInstance().LoadStage(13), true);
+        int[] stage13 = grid.GetTypesInGrid(true);
+        Assert.Equal(new[] { 0, 0, 0 }, new[] { stage13[1 * 6 + 5], stage13[2 * 6 + 5], stage13[4 * 6 + 5] });
+    }
+
+    [Fact]
+    public void Stage13TintsTheThreeCellsThatItsSolutionFills()
+    {
+        PlayScreen screen = StartPlay<PlayScreen>(s => SetField(s, "startStage", 13));
+        RunSeconds(41f);
+
+        Assert.Equal(ColorUtil.GetColor("E68196AC"), gridSystem.GetGroundGridItemAt(new GridPos(5, 1)).GetComponent<Image>().color);
+        Assert.Equal(ColorUtil.GetColor("E68196AC"), gridSystem.GetGroundGridItemAt(new GridPos(5, 2)).GetComponent<Image>().color);
+        Assert.Equal(ColorUtil.GetColor("25A6B2B3"), gridSystem.GetGroundGridItemAt(new GridPos(5, 4)).GetComponent<Image>().color);
+
+        Place(GridItemType.MonsterA3, 5, 1);
+        Place(GridItemType.MonsterA3, 5, 2);
+        Assert.False(progress.IsOver());
+        Place(GridItemType.MonsterB1, 5, 4);
+
+        Assert.Empty(progress.GetCloneTargets());
+        Assert.True(progress.IsOver());
+        Assert.Equal(13, SavableSingleton<GameSaveData>.Instance.GetStage());
     }
 
     [Fact]
