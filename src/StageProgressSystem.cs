@@ -46,7 +46,8 @@ public class StageProgressSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts the stage over. Without limitPlacements, running out of placements fails nothing.
+    /// Starts the stage over. Without limitPlacements, running out of placements fails nothing and
+    /// the placements left stop at 0.
     /// </summary>
     public void Load(Stage stage, bool limitPlacements = true)
     {
@@ -87,7 +88,8 @@ public class StageProgressSystem : MonoBehaviour
     {
         if (onPlacedCountChaged != null)
         {
-            onPlacedCountChaged(maxPlaceCount - placedCount);
+            int rest = maxPlaceCount - placedCount;
+            onPlacedCountChaged(limitPlacements ? rest : System.Math.Max(0, rest));
         }
     }
 
