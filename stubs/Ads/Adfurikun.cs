@@ -21,7 +21,7 @@ public class AdfurikunMovieRewardManager : MonoBehaviour
     /// <summary>
     /// Makes one movie ready to play (for tests).
     /// </summary>
-    public void PrepareMovie()
+    internal void PrepareMovie()
     {
         moviePrepared = true;
     }
@@ -51,9 +51,6 @@ public class AdfurikunBannerInterstitialManager : MonoBehaviour
         return instance;
     }
 
-    public bool IsBannerShown { get; private set; }
-    public int InterstitialCount { get; private set; }
-
     void Awake()
     {
         instance = this;
@@ -61,11 +58,9 @@ public class AdfurikunBannerInterstitialManager : MonoBehaviour
 
     public void ShowBanner(bool show)
     {
-        IsBannerShown = show;
     }
 
     public void ShowInterstitial()
     {
-        InterstitialCount++;
     }
 }

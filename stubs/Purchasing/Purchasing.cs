@@ -11,33 +11,21 @@ namespace UnityEngine.Purchasing
     public enum ProductType
     {
         Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        PaymentDeclined
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public interface IStoreListener
@@ -122,7 +110,6 @@ namespace UnityEngine.Purchasing
     {
         public string id { get; internal set; }
         public string storeSpecificId { get; internal set; }
-        public ProductType type { get; internal set; }
     }
 
     /// <summary>
@@ -182,7 +169,7 @@ namespace UnityEngine.Purchasing
             }
             products.all.Add(new Product
             {
-                definition = new ProductDefinition { id = id, storeSpecificId = storeSpecificId, type = type },
+                definition = new ProductDefinition { id = id, storeSpecificId = storeSpecificId },
                 metadata = new ProductMetadata { localizedTitle = id },
                 availableToPurchase = true
             });
@@ -228,7 +215,7 @@ namespace UnityEngine.Purchasing
         /// <summary>
         /// Completes a purchase as a paying store would: for tests only.
         /// </summary>
-        public static PurchaseProcessingResult CompletePurchase(string productId)
+        internal static PurchaseProcessingResult CompletePurchase(string productId)
         {
             return current.listener.ProcessPurchase(new PurchaseEventArgs(current.products.WithID(productId)));
         }

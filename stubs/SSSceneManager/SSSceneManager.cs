@@ -1,8 +1,8 @@
 // Stand-in for the scene/screen manager package (SSSceneManager, SSController). Scenes are engine
-// content and are not here, so the manager keeps the bookkeeping: the screen asked for and its
-// data, the popup stack, the scenes preloaded and the loading overlay. The onActive/onDeactive
-// callbacks take the scene's controller, which only a loaded scene brings: they are recorded and
-// not called.
+// content and are not here, and none brings a controller, so Screen, PopUp and Close only record:
+// the screen asked for and its data, the popup stack, the scenes preloaded and the loading
+// overlay. OnSet, OnShow, OnHide and the onActive/onDeactive callbacks are not called. A screen
+// built without a scene manager starts through OnStartWithoutSceneManager.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,8 +13,6 @@ public class SSSceneManager : MonoBehaviour
     {
         public string sceneName;
         public object data;
-        public SSCallBackDelegate onActive;
-        public SSCallBackDelegate onDeactive;
     }
 
     public static SSSceneManager Instance { get; private set; }
@@ -62,12 +60,12 @@ public class SSSceneManager : MonoBehaviour
     public void Screen(string sceneName, object data = null, SSCallBackDelegate onActive = null, SSCallBackDelegate onDeactive = null)
     {
         popUps.Clear();
-        CurrentScreen = new SceneRequest { sceneName = sceneName, data = data, onActive = onActive, onDeactive = onDeactive };
+        CurrentScreen = new SceneRequest { sceneName = sceneName, data = data };
     }
 
     public void PopUp(string sceneName, object data = null, SSCallBackDelegate onActive = null, SSCallBackDelegate onDeactive = null)
     {
-        popUps.Add(new SceneRequest { sceneName = sceneName, data = data, onActive = onActive, onDeactive = onDeactive });
+        popUps.Add(new SceneRequest { sceneName = sceneName, data = data });
     }
 
     /// <summary>

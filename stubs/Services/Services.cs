@@ -1,7 +1,8 @@
 // Stand-ins for outside services the game calls: local notifications (UTNotifications), the
 // purchase log (Fabric.Answers), the platforms' sign-in and game services (GooglePlayGames),
 // push notifications (Pushwoosh), the rating prompt (UniRate) and sharing (SocialConnector).
-// Each records what it is asked and reaches no server; the sign-in is never signed in.
+// The notifications are kept pending, the other calls only taken; none reaches a server, and the
+// sign-in is never signed in.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,9 +12,6 @@ namespace UTNotifications
     public class ScheduledNotification
     {
         public int id;
-        public int triggerInSeconds;
-        public string title;
-        public string text;
     }
 
     public class Manager
@@ -38,7 +36,7 @@ namespace UTNotifications
         public void ScheduleNotification(int triggerInSeconds, string title, string text, int id)
         {
             pending.RemoveAll(n => n.id == id);
-            pending.Add(new ScheduledNotification { id = id, triggerInSeconds = triggerInSeconds, title = title, text = text });
+            pending.Add(new ScheduledNotification { id = id });
         }
 
         public void CancelAllNotifications()
@@ -99,17 +97,12 @@ public class Pushwoosh
     public event Action<string> OnFailedToRegisteredForPushNotifications;
     public event Action<string> OnPushNotificationsReceived;
 
-    public bool RegistrationRequested { get; private set; }
-    public int BadgeNumber { get; private set; }
-
     public void RegisterForPushNotifications()
     {
-        RegistrationRequested = true;
     }
 
     public void SetBadgeNumber(int number)
     {
-        BadgeNumber = number;
     }
 }
 
@@ -117,11 +110,8 @@ public class UniRate
 {
     public static UniRate Instance { get; } = new UniRate();
 
-    public int LoggedEvents { get; private set; }
-
     public void LogEvent(bool isSignificantEvent)
     {
-        LoggedEvents++;
     }
 }
 

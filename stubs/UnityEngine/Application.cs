@@ -74,11 +74,6 @@ namespace UnityEngine
                 {
                     case "ja": return SystemLanguage.Japanese;
                     case "en": return SystemLanguage.English;
-                    case "ko": return SystemLanguage.Korean;
-                    case "zh": return SystemLanguage.Chinese;
-                    case "fr": return SystemLanguage.French;
-                    case "de": return SystemLanguage.German;
-                    case "es": return SystemLanguage.Spanish;
                     default: return SystemLanguage.Unknown;
                 }
             }
@@ -106,42 +101,29 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor,
         OSXPlayer,
-        WindowsPlayer,
         WindowsEditor,
         IPhonePlayer,
         Android,
-        LinuxPlayer,
-        LinuxEditor
+        LinuxPlayer
     }
 
     public enum NetworkReachability
     {
-        NotReachable,
-        ReachableViaCarrierDataNetwork,
-        ReachableViaLocalAreaNetwork
+        NotReachable
     }
 
     public enum SystemLanguage
     {
-        Chinese,
         English,
-        French,
-        German,
         Japanese,
-        Korean,
-        Spanish,
         Unknown
     }
 
     public enum ScreenOrientation
     {
         Portrait,
-        PortraitUpsideDown,
-        LandscapeLeft,
-        LandscapeRight,
-        AutoRotation
+        LandscapeLeft
     }
 
     public static class SleepTimeout
@@ -168,7 +150,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape,
         Space
     }

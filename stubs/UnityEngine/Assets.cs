@@ -35,8 +35,7 @@ namespace UnityEngine
     public enum TextureFormat
     {
         ARGB32,
-        RGB24,
-        RGBA32
+        RGB24
     }
 
     /// <summary>
@@ -151,11 +150,10 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
-            return new Sprite { texture = texture, rect = rect, name = texture.name };
+            return new Sprite { texture = texture, name = texture.name };
         }
     }
 
@@ -178,11 +176,6 @@ namespace UnityEngine
             isPlaying = clip != null;
         }
 
-        public void Stop()
-        {
-            isPlaying = false;
-        }
-
         public void PlayOneShot(AudioClip oneShot)
         {
         }
@@ -194,7 +187,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
     }
 
@@ -207,13 +199,10 @@ namespace UnityEngine
 
     public class AnimationClip : Object
     {
-        readonly List<AnimationEvent> events = new List<AnimationEvent>();
-
         public float length { get; set; }
 
         public void AddEvent(AnimationEvent evt)
         {
-            events.Add(evt);
         }
     }
 
@@ -223,23 +212,10 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Nothing is animated: the animator records the triggers set, the bools and the state
-    /// played, for whoever looks.
+    /// Nothing is animated.
     /// </summary>
     public class Animator : Behaviour
     {
-        Dictionary<string, bool> bools = new Dictionary<string, bool>();
-
-        /// <summary>
-        /// Every trigger set, in order (a record of the stand-in).
-        /// </summary>
-        public List<string> triggers { get; private set; } = new List<string>();
-
-        /// <summary>
-        /// Hash of the state last played (a record of the stand-in).
-        /// </summary>
-        public int playingStateHash { get; private set; }
-
         public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
 
         public static int StringToHash(string name)
@@ -254,35 +230,18 @@ namespace UnityEngine
 
         public void SetTrigger(string name)
         {
-            triggers.Add(name);
         }
 
         public void SetBool(string name, bool value)
         {
-            bools[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            return bools.TryGetValue(name, out bool value) && value;
         }
 
         public void Play(int stateNameHash)
         {
-            playingStateHash = stateNameHash;
         }
 
         public void Play(string stateName)
         {
-            Play(StringToHash(stateName));
-        }
-
-        internal override Component CloneFor(GameObject owner)
-        {
-            var copy = (Animator)base.CloneFor(owner);
-            copy.bools = new Dictionary<string, bool>(bools);
-            copy.triggers = new List<string>();
-            return copy;
         }
     }
 
@@ -357,7 +316,6 @@ namespace UnityEngine
 
     public class CanvasGroup : Component
     {
-        public float alpha { get; set; } = 1f;
     }
 
     public class Canvas : Behaviour

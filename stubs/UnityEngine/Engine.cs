@@ -478,8 +478,6 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
@@ -489,8 +487,6 @@ namespace UnityEngine
             frameCount++;
             deltaTime = seconds * timeScale;
             time += deltaTime;
-            unscaledDeltaTime = seconds;
-            unscaledTime += seconds;
             realtimeSinceStartup += seconds;
         }
     }

@@ -116,7 +116,6 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
         public long responseCode { get; private set; }
         public bool isError { get; private set; }
-        public string error { get; private set; }
 
         /// <summary>
         /// Sends the request; the operation is done when the answer, or the failure, is in.
@@ -134,7 +133,6 @@ namespace UnityEngine.Networking
                 else
                 {
                     isError = true;
-                    error = task.Exception.InnerException.Message;
                 }
                 operation.isDone = true;
             });
@@ -177,8 +175,7 @@ namespace UnityEngine.SceneManagement
     /// <summary>
     /// The scripts import this namespace and use nothing from it; scenes are engine content.
     /// </summary>
-    public struct Scene
+    internal static class Placeholder
     {
-        public string name { get; set; }
     }
 }
