@@ -29,14 +29,18 @@ public class AnimationCompleteCallback : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds an end event to every clip. Clips are shared assets, so each Register call on the same
-    /// controller adds another event.
+    /// Adds an end event to every clip. Clips are shared assets, so a clip that already has one,
+    /// from another object on the same controller, is left as it is.
     /// </summary>
     public void Register()
     {
         var clips = Animator.runtimeAnimatorController.animationClips;
         foreach (var clip in clips)
         {
+            if (System.Array.Exists(clip.events, e => e.functionName == "OnComplete"))
+            {
+                continue;
+            }
             var animationEvent = new AnimationEvent();
             animationEvent.functionName = "OnComplete";
             // Placed at the very end of the clip, so it fires once per loop for looping clips.

@@ -62,11 +62,11 @@ public class BookSaveData : SavableSingleton<BookSaveData>
     }
 
     /// <summary>
-    /// Resets only the array; the dictionary keeps its old entries until InitBookMonsters runs
-    /// again.
+    /// Resets the array and rebuilds the dictionary from it.
     /// </summary>
     public void Clear() {
         bookMonsters = GetInitialMonsters();
+        InitBookMonsters();
     }
 
 

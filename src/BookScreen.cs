@@ -287,10 +287,18 @@ public class BookScreen : SSController {
                 // The sprite is loaded now, while the bundle is known to be loaded, and is shown
                 // when the callback runs.
                 Sprite monsterSprite = AssetBundleLoader.GetInstance().LoadSprite(bookMonster.imageLarge);
+                BookGrid hatchedBookGrid = selectedBookGrid;
                 // The callback runs 1.2 seconds later, after the egg open effect ends.
                 StartBornEffect(()=>
                 {
                     SoundManager.GetInstance ().PlayWin();
+                    // Resetting the cell's data lets it redraw as hatched.
+                    hatchedBookGrid.SetBookMonsterSaveData(bookMonsterSaveData);
+                    // Another cell selected meanwhile keeps the panel.
+                    if (selectedBookGrid != hatchedBookGrid)
+                    {
+                        return;
+                    }
                     monsterImage.sprite = monsterSprite;
                     monsterImage.enabled = true;
 
@@ -303,10 +311,6 @@ public class BookScreen : SSController {
                     descText.font = data.font;
                     descText.text = textData.text;
                     descText.fontSize = textData.size;
-
-                    // Resetting the cell's data lets it redraw as hatched.
-                    selectedBookGrid.SetBookMonsterSaveData(bookMonsterSaveData);
-                    
                 });
             }
         }

@@ -394,11 +394,11 @@ public class GameSaveData : SavableSingleton<GameSaveData>
     /// 이 함수는 데이터를 야생에서 게임을 처음부터 시작할 수 있도록 초기화시킵니다.
     /// </summary>
     public void Clear() {
-        // Resets to the same values as the field initializers. version, floor and readInfinite
-        // handling follow the lines below as written.
+        // Resets to the same values as the field initializers; version is kept.
         maxLifeCount = 5;
         fullRecoveryAt = 0L;
         stage = 0;
+        floor = 0;
         rewindItemCount = 10;
         hintItemCount = 3;
         playedAt = 0L;

@@ -227,7 +227,12 @@ public class InfiniteStageScreen : PlayScreen {
 
 	protected override IEnumerator ShowFailPanel() {
 		yield return new WaitForSeconds(1.0f);
-		failPanelArrangement.ArrangeToFailWithoutLife();
+		if(SavableSingleton<GameSaveData>.Instance.GetLifeCount() > 0) {
+			failPanelArrangement.ArrangeToFailWithLife();
+		}
+		else {
+			failPanelArrangement.ArrangeToFailWithoutLife();
+		}
 		// Turning the panel off first makes it go through activation again even if it is already
 		// active.
 		failPanel.SetActive(false);

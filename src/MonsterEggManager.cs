@@ -65,8 +65,8 @@ public class MonsterEggManager {
 
 		bool isFound = false;
 
-		// Relies on the list being sorted by min: the scan stops at the first non-matching monster
-		// after a match, so a matching monster found after a gap is skipped.
+		// Relies on the list being sorted by min: the scan stops after a match at the first monster
+		// whose min is above the floor, since no later one can cover it.
 		foreach (BookMonster bm in bookMonstersInOrder)
 		{
 			// この階にある
@@ -79,7 +79,7 @@ public class MonsterEggManager {
 			} 
 			else 
 			{
-				if (isFound) {
+				if (isFound && bm.min > floor) {
 					break;
 				}
 			}
@@ -137,11 +137,11 @@ public class MonsterEggManager {
 		// 各要素を入れ替える
 		for (int i = 0; i < list.Count; i++)
 		{
-			// Swaps each slot with any index, including itself; the list is shuffled in place and
-			// the cached order changes on every draw.
+			// Swaps each slot with itself or a later one; the list is shuffled in place and the
+			// cached order changes on every draw.
 			var temp = list[i];
 
-			var randomIndex = UnityEngine.Random.Range(0, list.Count);
+			var randomIndex = UnityEngine.Random.Range(i, list.Count);
 			list[i] = list[randomIndex];
 			list[randomIndex] = temp;
 		}

@@ -80,7 +80,7 @@ public class PieceItem : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDra
     }
 
     public void OnEndDrag( PointerEventData data ) {
-        if (!IsDraggable()) {
+        if (!isDragging) {
             return;
         }
 
@@ -91,7 +91,8 @@ public class PieceItem : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDra
         }
 
 		gridSystem.hidePlaceMark ();
-		bool isGridItemPlaceable = gridSystem.isGridItemPlaceable (this.transform.position);        
+		// A board that turned busy or a stage that ended during the drag sends the piece back.
+		bool isGridItemPlaceable = IsDraggable() && gridSystem.isGridItemPlaceable (this.transform.position);        
         if (isGridItemPlaceable) {
 			SoundManager.GetInstance().PlayPut();
 			// The count drops only in the callback, after the grid has created its item, not at

@@ -285,9 +285,9 @@ public class PieceSystem : MonoBehaviour {
 	public void AddPiece(GridItemType type) {
 		Transform originalParent = null;
 		// One shared effect player is moved under each piece in turn, so two adds within 0.5 s
-		// share it and the first callback pulls it back early.
+		// share it; each callback puts it back under the effect manager, its home.
 		EffectPlayer effectPlayer = EffectManager.GetInstance ().GetEffectPlayer ();
-		originalParent = effectPlayer.gameObject.transform.parent;
+		originalParent = EffectManager.GetInstance ().transform;
 		switch (type) {
 		case GridItemType.MonsterA1:
 			if (monsterA1Monster != null) {
@@ -514,10 +514,10 @@ public class PieceSystem : MonoBehaviour {
 		monsterB4CountText.gameObject.SetActive (enablePieces [7]);
 
 		int aginDivision = REFERENCE_RESOLUTION_WIDTH / 2;
-		// Each group needs at least one enabled piece, or this integer division throws. With three
-		// A pieces each slot is 540 / 3 = 180 wide.
-		int aDivisionWidth = aginDivision / enableMonsterAMonsters.Count;
-		int bDivisionWidth = aginDivision / enableMonsterBMonsters.Count;
+		// A group with no enabled piece lays out nothing. With three A pieces each slot is
+		// 540 / 3 = 180 wide.
+		int aDivisionWidth = aginDivision / Mathf.Max(1, enableMonsterAMonsters.Count);
+		int bDivisionWidth = aginDivision / Mathf.Max(1, enableMonsterBMonsters.Count);
 		for (int i = 0; i < enableMonsterAMonsters.Count; i++) {
 			RectTransform monsterTransform = enableMonsterAMonsters [i].GetComponent<RectTransform>();
 			RectTransform countTextTransform = enableMonsterACountTexts [i].GetComponent<RectTransform>();

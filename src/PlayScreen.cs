@@ -537,8 +537,7 @@ public class PlayScreen : SSController
 
     protected virtual void OnFailed()
     {
-        // The fail analytics use the saved maximum stage, not the id of the stage actually played.
-        AnalyticsManager.GetInstance().FailedStage(SavableSingleton<GameSaveData>.Instance.GetStage(), this.stageProgressSystem.GetMaxPlaceCount() - this.stageProgressSystem.GetPlacedCount());
+        AnalyticsManager.GetInstance().FailedStage(this.stage.id, this.stageProgressSystem.GetMaxPlaceCount() - this.stageProgressSystem.GetPlacedCount());
         this.StartCoroutine(ShowFailPanel());
     }
 

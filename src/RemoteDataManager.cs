@@ -172,13 +172,6 @@ public class RemoteDataManager : MonoBehaviour
             yield break;
         }
 
-        // ファイルがあったら削除
-        if (File.Exists(saveImagePath))
-        {
-            File.Delete(saveImagePath);
-
-        }
-
         WWW www = new WWW(url);
         yield return www;
 
@@ -186,6 +179,12 @@ public class RemoteDataManager : MonoBehaviour
         {
             try
             {
+                // ファイルがあったら削除
+                if (File.Exists(saveImagePath))
+                {
+                    File.Delete(saveImagePath);
+
+                }
 
                 File.WriteAllBytes(saveImagePath, www.bytes);
                 result = true;
@@ -228,7 +227,7 @@ public class RemoteDataManager : MonoBehaviour
         }
 
         int rand = UnityEngine.Random.Range(0, 100);
-        if (remoteData.ratio >= rand)
+        if (remoteData.ratio > rand)
         {
             return;
         }

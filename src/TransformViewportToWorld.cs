@@ -14,7 +14,7 @@ public class TransformViewportToWorld : MonoBehaviour
 
     void Update() {
         float distance;
-        distance = transform.position.z - spawnPoint.position.z;
+        distance = spawnPoint.position.z - transform.position.z;
 
         // Corners of the view rectangle at the spawn point's depth; viewport z is the distance
         // from the camera.

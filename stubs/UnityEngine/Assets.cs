@@ -199,10 +199,18 @@ namespace UnityEngine
 
     public class AnimationClip : Object
     {
+        readonly List<AnimationEvent> addedEvents = new List<AnimationEvent>();
+
         public float length { get; set; }
+
+        public AnimationEvent[] events
+        {
+            get { return addedEvents.ToArray(); }
+        }
 
         public void AddEvent(AnimationEvent evt)
         {
+            addedEvents.Add(evt);
         }
     }
 

@@ -160,6 +160,11 @@ namespace UnityEngine
             return a < b ? a : b;
         }
 
+        public static int Max(int a, int b)
+        {
+            return a > b ? a : b;
+        }
+
         public static int CeilToInt(float f)
         {
             return (int)Math.Ceiling(f);

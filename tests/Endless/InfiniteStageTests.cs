@@ -57,8 +57,10 @@ public class InfiniteStageTests : PlayScene
         GameObject failPanel = GetField<GameObject>(screen, "failPanel");
         Assert.True(failPanel.activeSelf);
         Assert.Equal(lives - 1, saveData.GetLifeCount());
+        var arrangement = failPanel.GetComponent<InfiniteStageFailPanelArrangement>();
+        Assert.True(GetField<GameObject>(arrangement, "continueWithLifePanel").activeSelf);
 
-        Button continueWithVideo = failPanel.GetComponent<InfiniteStageFailPanelArrangement>().GetContinueWithVideoButton();
+        Button continueWithVideo = arrangement.GetContinueWithVideoButton();
         continueWithVideo.onClick.Invoke();
         RunFrames(10);
         Assert.True(failPanel.activeSelf);

@@ -23,6 +23,12 @@ public class SaveTests : SceneTest
         GameSaveData fresh = SavableSingleton<GameSaveData>.Instance;
         Assert.Equal(0, fresh.GetStage());
         Assert.Equal(3, fresh.hintItemCount);
+
+        fresh.SetStage(30);
+        fresh.SetFloor(9);
+        fresh.Clear();
+        Assert.Equal(0, fresh.GetStage());
+        Assert.Equal(0, fresh.GetFloor());
     }
 
     [Fact]

@@ -8,6 +8,8 @@ namespace MonsterSandwichStageMaker.Utils
     /// </summary>
     class Util
     {
+        private static readonly Random sharedRandom = new Random();
+
         public Util()
         {
         }
@@ -21,7 +23,7 @@ namespace MonsterSandwichStageMaker.Utils
         /// <returns>特定の重みづけでランダムに取得したインデックス。重みがないインデックスは取得できない。</returns>
         public static int GetRandomIndex(params int[] weightTable)
         {
-            Random random = new Random();
+            Random random = sharedRandom;
             return GetRandomIndex(random,weightTable);
         }
 
