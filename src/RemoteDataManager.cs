@@ -83,8 +83,19 @@ public class RemoteDataManager : MonoBehaviour
         {
 
             // JSONを取得した場合
-            JsonData remoteDataJson = JsonMapper.ToObject(request.downloadHandler.text);
-            yield return StartCoroutine(ParseRemoteDataJson(remoteDataJson));
+            JsonData remoteDataJson = null;
+            try
+            {
+                remoteDataJson = JsonMapper.ToObject(request.downloadHandler.text);
+            }
+            catch (JsonException e)
+            {
+                Debug.LogError(e);
+            }
+            if (remoteDataJson != null)
+            {
+                yield return StartCoroutine(ParseRemoteDataJson(remoteDataJson));
+            }
 
         }
         else
@@ -92,6 +103,7 @@ public class RemoteDataManager : MonoBehaviour
             // 失敗したら次回のチェック日を1週間後にする
             gameSaveData.nextFetchRemoteDataUnixtime = Unixtime.FromDateTime(DateTime.Now.AddDays(7));
         }
+        request.Dispose();
 
         action.Invoke();
 
