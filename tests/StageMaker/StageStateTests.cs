@@ -12,7 +12,7 @@ public class StageStateTests
     {
         var config = new Config();
         config.branchChooser = new AllBranchChooser();
-        config.outerMonterTypeChooser = new SpecificOuterMonsterTypeChooser(type);
+        config.outerMonsterTypeChooser = new SpecificOuterMonsterTypeChooser(type);
         return config;
     }
 

@@ -11,7 +11,7 @@ namespace MonsterSandwichStageMaker.States
     {
         public void Execute(Config config, Context context, BoardManager boardManager)
         {
-            context.outerMonsterType = config.outerMonterTypeChooser.choose();
+            context.outerMonsterType = config.outerMonsterTypeChooser.choose();
 
             Logger.GetInstance().WriteLine($"Outer monster = {context.outerMonsterType}");
         }

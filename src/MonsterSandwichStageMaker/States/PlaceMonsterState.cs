@@ -45,7 +45,7 @@ namespace MonsterSandwichStageMaker.States
             this.branches = context.branches;
             this.startOuterMonsterPos = context.startOuterMonsterPos;
             this.outerMonsterType = context.outerMonsterType;
-            this.innerMonsterTypeChooser = config.innerMonterTypeChooser;
+            this.innerMonsterTypeChooser = config.innerMonsterTypeChooser;
 
 
             // The end node must be fixed before inner nodes are read, since GetInnerNodes is

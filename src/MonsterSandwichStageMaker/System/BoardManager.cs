@@ -54,7 +54,7 @@ namespace MonsterSandwichStageMaker.System {
 
             this.InitBoard ();
             this.InitHands ();
-            this.InitAappearedCount ();
+            this.InitAppearedCount ();
         }
 
         private void InitBoard() {
@@ -83,7 +83,7 @@ namespace MonsterSandwichStageMaker.System {
             this.hands.Add (MonsterType.R4, 0);
         }
 
-        private void InitAappearedCount() {
+        private void InitAppearedCount() {
             this.appearedCount = new Dictionary<MonsterType, int>();
             this.appearedCount.Add (MonsterType.B1, 0);
             this.appearedCount.Add (MonsterType.B2, 0);
@@ -508,7 +508,7 @@ namespace MonsterSandwichStageMaker.System {
                     case NodeType.StartOuterMonster:
                     case NodeType.InnerMonster:
                     case NodeType.EndOuterMonster:
-                        types.Add (this.ToMonsterType (node.monster.type));
+                        types.Add (this.ToTypeId (node.monster.type));
                         break;
                     default:
                         if (node.type == NodeType.ItemEgg) {
@@ -533,7 +533,7 @@ namespace MonsterSandwichStageMaker.System {
             return types.ToArray ();
         }
 
-        private int ToMonsterType(MonsterType monsterType) {
+        private int ToTypeId(MonsterType monsterType) {
             return (int)monsterType + 1;
         }
 

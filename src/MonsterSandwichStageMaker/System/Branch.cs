@@ -32,13 +32,13 @@ namespace MonsterSandwichStageMaker.System {
 
         public int CountCrosshairs() {
             // Only the inner nodes count; a crosshair on the end outer node or beyond is ignored.
-            var culm = 0;
+            var count = 0;
             foreach (var n in this.GetInnerNodes()) {
                 if (n.hasCrosshair) {
-                    culm++;
+                    count++;
                 }
             }
-            return culm;
+            return count;
         }
 
         public bool HasCrosshairOnStartInnerNode() {

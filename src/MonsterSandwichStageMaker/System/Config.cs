@@ -14,8 +14,8 @@ namespace MonsterSandwichStageMaker.System {
         /// Four equal weights give each of the four choices the same chance; the inner chooser
         /// below uses the same weights.
         /// </summary>
-        public MonsterSandwichStageMaker.System.Strategy.OuterMonsters.OuterMonsterTypeChooser outerMonterTypeChooser = new WeightedOuterMonsterTypeChooser (new int[]{1, 1, 1, 1});
-        public InnerMonsterTypeChooser innerMonterTypeChooser = new WeightedInnerMonsterTypeChooser (new int[]{1, 1, 1, 1});
+        public MonsterSandwichStageMaker.System.Strategy.OuterMonsters.OuterMonsterTypeChooser outerMonsterTypeChooser = new WeightedOuterMonsterTypeChooser (new int[]{1, 1, 1, 1});
+        public InnerMonsterTypeChooser innerMonsterTypeChooser = new WeightedInnerMonsterTypeChooser (new int[]{1, 1, 1, 1});
         public CrosshairChooser crosshairChooser = new RandomCrosshairChooser();
         public MoveToHandChooser moveToHandChooser = new RandomMoveToHandChooser();
 

@@ -35,8 +35,8 @@ namespace MonsterSandwichStageMaker.System
 			Config conf = new Config ();
 			conf.branchChooser = new RandomBranchChooser();
 			conf.endOuterNodeChooser = new RandomEndOuterNodeChooser();
-			conf.outerMonterTypeChooser = new WeightedOuterMonsterTypeChooser(outerMonstersWeightTable);
-			conf.innerMonterTypeChooser = new WeightedInnerMonsterTypeChooser(innerMonstersWeightTable);
+			conf.outerMonsterTypeChooser = new WeightedOuterMonsterTypeChooser(outerMonstersWeightTable);
+			conf.innerMonsterTypeChooser = new WeightedInnerMonsterTypeChooser(innerMonstersWeightTable);
 			conf.crosshairChooser = new RandomCrosshairChooser ();
 			conf.moveToHandChooser = new RandomMoveToHandChooser ();
 
@@ -45,14 +45,13 @@ namespace MonsterSandwichStageMaker.System
 
 		public static Config CreateSpecificOuterMonsterConfig( Config prevConfig, Context prevContext, BoardManager boardManager )
 		{
-			int[] outerMonstersWeightTable = new int[]{ 1, 1, 1, 1 };
 			int[] innerMonstersWeightTable = new int[]{ 1, 1, 1, 1 };
 
 			Config conf = new Config ();
 			conf.branchChooser = new RandomBranchChooser();
 			conf.endOuterNodeChooser = new RandomEndOuterNodeChooser();
-			conf.outerMonterTypeChooser = new SpecificOuterMonsterTypeChooser( MonsterType.B2 );
-			conf.innerMonterTypeChooser = new WeightedInnerMonsterTypeChooser(innerMonstersWeightTable);
+			conf.outerMonsterTypeChooser = new SpecificOuterMonsterTypeChooser( MonsterType.B2 );
+			conf.innerMonsterTypeChooser = new WeightedInnerMonsterTypeChooser(innerMonstersWeightTable);
 			conf.crosshairChooser = new RandomCrosshairChooser ();
 			conf.moveToHandChooser = new RandomMoveToHandChooser ();
 
@@ -92,8 +91,8 @@ namespace MonsterSandwichStageMaker.System
 			conf.endOuterNodeChooser = new RandomEndOuterNodeChooser();
 			// The next outer monster is forced to the opposite colour of the previous outer
 			// monster.
-			conf.outerMonterTypeChooser = new SpecificColorOuterMonsterTypeChooser(outerMonstersWeightTable, oppositeColor);
-			conf.innerMonterTypeChooser = new WeightedInnerMonsterTypeChooser(innerMonstersWeightTable);
+			conf.outerMonsterTypeChooser = new SpecificColorOuterMonsterTypeChooser(outerMonstersWeightTable, oppositeColor);
+			conf.innerMonsterTypeChooser = new WeightedInnerMonsterTypeChooser(innerMonstersWeightTable);
 			conf.crosshairChooser = new RandomCrosshairChooser ();
 			conf.moveToHandChooser = new PatternMoveToHandChooser ();
 

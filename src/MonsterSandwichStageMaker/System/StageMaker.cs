@@ -29,8 +29,7 @@ namespace MonsterSandwichStageMaker.System
 		{
 			if (newSeed == 0) {
 				var span = DateTime.UtcNow - new DateTime (1970, 1, 1);
-				int second = (int)span.TotalSeconds;
-				seed = second;
+				seed = (int)span.TotalSeconds;
 			} else {
 				this.seed = newSeed;
 			}

@@ -23,8 +23,7 @@ namespace MonsterSandwichStageMaker.Utils
         /// <returns>特定の重みづけでランダムに取得したインデックス。重みがないインデックスは取得できない。</returns>
         public static int GetRandomIndex(params int[] weightTable)
         {
-            Random random = sharedRandom;
-            return GetRandomIndex(random,weightTable);
+            return GetRandomIndex(sharedRandom,weightTable);
         }
 
         /// <summary>
@@ -37,10 +36,10 @@ namespace MonsterSandwichStageMaker.Utils
         /// <returns>特定の重みづけでランダムに取得したインデックス。重みがないインデックスは取得できない。</returns>
         public static int GetRandomIndex(Random random, params int[] weightTable)
         {
-            int totalWaight = weightTable.Sum();
+            int totalWeight = weightTable.Sum();
             // The draw lies in 1..total inclusive, and each weight takes its own slice of that
             // range. With weights {3,1}, draws 1-3 give 0 and draw 4 gives 1.
-            int randomNum = random.Next(1, totalWaight + 1);
+            int randomNum = random.Next(1, totalWeight + 1);
             int typeIndex = -1;
             for (int i = 0; i < weightTable.Length; i++)
             {

@@ -22,12 +22,12 @@ namespace MonsterSandwichStageMaker.System.Strategy.Branches
 
 			// At least one branch is always chosen, and at most all of them. For example, 3
 			// candidates give 1 to 3.
-			int num = StageMaker.random.Next(1, branches.Count + 1);
-			Logger.GetInstance().WriteLine( "Picked " + num + " branch out of " + branches.Count );
+			int chosenCount = StageMaker.random.Next(1, branches.Count + 1);
+			Logger.GetInstance().WriteLine( "Picked " + chosenCount + " branch out of " + branches.Count );
 
 			List<Branch> chosenBranches = new List<Branch> ();
 			// Each draw removes the branch it picks, so no branch is chosen twice.
-			while( num > chosenBranches.Count )
+			while( chosenCount > chosenBranches.Count )
 			{
 				int randomIndex = StageMaker.random.Next(0, branches.Count);
 				Branch branch = branches[randomIndex];

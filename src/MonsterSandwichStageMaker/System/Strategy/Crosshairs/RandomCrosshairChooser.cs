@@ -21,10 +21,10 @@ namespace MonsterSandwichStageMaker.System.Strategy.Crosshairs
 			foreach (Branch branch in branches) {
 				List<Node> innerNodes = branch.GetInnerNodes ();
 				// With a single inner node, Next(1, 1) returns 1, which takes the all-marked path.
-				int num = StageMaker.random.Next (1, innerNodes.Count);
+				int crosshairCount = StageMaker.random.Next (MIN_CROSSHAIR_COUNT, innerNodes.Count);
 
 				// 모두 선택되는 경우
-				if (num == innerNodes.Count) {
+				if (crosshairCount == innerNodes.Count) {
 					for (int i = 0; i < innerNodes.Count; i++) {
 						innerNodes [i].hasCrosshair = true;	
 					}
@@ -39,7 +39,7 @@ namespace MonsterSandwichStageMaker.System.Strategy.Crosshairs
 					} 
 
 					// 그외의 경우 랜덤으로 몬스터들 선택함.
-					while( chosen < num )
+					while( chosen < crosshairCount )
 					{
 						int randomIndex = StageMaker.random.Next(0, innerNodes.Count);
 						if (innerNodes [randomIndex].hasCrosshair == false) {

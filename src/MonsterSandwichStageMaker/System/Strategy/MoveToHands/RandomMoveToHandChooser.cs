@@ -35,7 +35,7 @@ namespace MonsterSandwichStageMaker.System.Strategy.MoveToHands
 			foreach (Branch branch in context.branches) {
 				// The draw happens for every branch in order, which keeps results reproducible for
 				// a given seed.
-				bool toHand = StageMaker.random.Next(0, 2) == 0 ? true : false;
+				bool toHand = StageMaker.random.Next(0, 2) == 0;
 				if (toHand) {
 					Node endOuterNode = branch.GetEndOuterNode();
 					endOuterNodes.Add (endOuterNode);
@@ -45,8 +45,8 @@ namespace MonsterSandwichStageMaker.System.Strategy.MoveToHands
 				// Crosshair nodes stay on the board because they are the targets.
 				foreach (Node node in branch.GetInnerNodes()) {
 					if (node.hasCrosshair == false) {
-						bool isTrue = StageMaker.random.Next(0, 2) == 0 ? true : false;
-						if (isTrue) {
+						bool innerToHand = StageMaker.random.Next(0, 2) == 0;
+						if (innerToHand) {
 							innerNodes.Add (node);
 							// Later picks overwrite the hint, so the hint is the last node chosen.
 							hintNode = node;

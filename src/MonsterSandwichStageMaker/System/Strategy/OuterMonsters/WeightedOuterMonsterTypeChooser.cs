@@ -45,9 +45,9 @@ namespace MonsterSandwichStageMaker.System.Strategy.OuterMonsters
         {
             // The weight table must be no longer than either type array, or the returned index can
             // fall outside it.
-            int movingTypeCOunt = Util.GetRandomIndex(StageMaker.random, monstersWeightTable);
+            int randomIndex = Util.GetRandomIndex(StageMaker.random, monstersWeightTable);
 
-            return monsterTypes[movingTypeCOunt];
+            return monsterTypes[randomIndex];
         }
     }
 }
