@@ -191,15 +191,15 @@ public class GridItemManager
             return false;
         }
 
-        var gitgridItemId1 = gridItemIds[gridItemType1];
-        var gitgridItemId2 = gridItemIds[gridItemType2];
+        var gridItemId1 = gridItemIds[gridItemType1];
+        var gridItemId2 = gridItemIds[gridItemType2];
         // Monsters are enemies only across sides: an A id (at most 4) against a B id (5 or more).
         // Two monsters on the same side are never enemies.
-        if (gitgridItemId1 <= 4 && gitgridItemId2 >= 5)
+        if (gridItemId1 <= 4 && gridItemId2 >= 5)
         {
             return true;
         }
-        else if (gitgridItemId1 >= 5 && gitgridItemId2 <= 4)
+        else if (gridItemId1 >= 5 && gridItemId2 <= 4)
         {
             return true;
         }

@@ -144,7 +144,7 @@ public class GridSystem : MonoBehaviour
         crosshairs.Clear();
         foreach (GridPos target in targets)
         {
-            GameObject obj = (GameObject)Instantiate(crosshairPrefab);
+            GameObject obj = Instantiate(crosshairPrefab);
             obj.transform.SetParent(gridPanel.transform, false);
             obj.transform.localPosition = GetLocalPosition(target);
             Crosshair crosshair = obj.GetComponent<Crosshair>();
@@ -168,7 +168,7 @@ public class GridSystem : MonoBehaviour
 
     private GridItem CreateGridItem(GridItemType type, GridPos pos)
     {
-        GameObject obj = (GameObject)Instantiate(gridItemManager.GetPrefabByGridItemType(type));
+        GameObject obj = Instantiate(gridItemManager.GetPrefabByGridItemType(type));
         obj.transform.SetParent(gridPanel.transform, false);
         obj.transform.localPosition = GetLocalPosition(pos);
         GridItem gridItem = obj.GetComponent<GridItem>();

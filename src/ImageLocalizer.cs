@@ -38,9 +38,9 @@ public class ImageLocalizer : MonoBehaviour
 				 //日本語の場合
 				 if(GameConstants.SYSTEM_LANGUAGE == SystemLanguage.Japanese){
                      //作成するスプライト名を作成
-                     string textureName = path + originalSpriteName + "_JP";
+                     string spriteName = path + originalSpriteName + "_JP";
                      //作成したスプライト名で画像データを取得する
-                     Sprite sprite = Resources.Load(textureName,typeof(Sprite)) as Sprite;
+                     Sprite sprite = Resources.Load(spriteName,typeof(Sprite)) as Sprite;
 
                      //何かしらのスプライトデータが読み込めたらそれを設定する
                      if(sprite){

@@ -39,7 +39,7 @@ public class InfiniteStageFailPanelArrangement : MonoBehaviour
     private readonly Vector3 giveUpWithLifeVec = new Vector3(0, -405, 0);
     private readonly Vector3 giveUpWithoutLifeVec = new Vector3(0, -305, 0);
 
-    public Button GetContineWithLifeButton() {
+    public Button GetContinueWithLifeButton() {
         return contineWithLifeButton;
     }
 

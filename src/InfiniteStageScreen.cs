@@ -73,7 +73,6 @@ public class InfiniteStageScreen : PlayScreen {
 	public override Stage LoadStage(object data) {
 		MonsterSandwichStageMaker.Utils.Logger.GetInstance().Clear();
 		InfiniteStageScreenData infiniteStageData = (InfiniteStageScreenData)data;
-		MonsterEggManager eggManager = MonsterEggManager.GetInstance();
 		StageMaker stageMaker = new StageMaker(infiniteStageData.seed);
 		// These three egg ids are never placed on a floor, even when the manager returns them.
 		egg = GetEgg(infiniteStageData.floor);
@@ -90,7 +89,6 @@ public class InfiniteStageScreen : PlayScreen {
 		// Must run after the item list is final, because the egg is appended only when one is
 		// available for this floor.
 		stageMaker.Run(60, items.ToArray());
-		string json = stageMaker.ToJson();
 		// The seed is read back from the maker rather than taken from the data. The continue
 		// buttons pass it in again so the same layout is rebuilt.
 		this.seed = stageMaker.GetSeed();
@@ -142,7 +140,7 @@ public class InfiniteStageScreen : PlayScreen {
 			gridSystem.onStageItemPicked += OnStageItemPicked;
 			gridSystem.onGridItemPlacedEnd += stageProgressSystem.OnGridItemPlacedEnd;
 			stageProgressSystem.onStageOver += OnStageOver;
-			stageProgressSystem.onPlacedCountChaged += OnPlacedCountChaged;
+			stageProgressSystem.onPlacedCountChanged += OnPlacedCountChanged;
 		}
 		SoundManager.GetInstance().PlayStage();
 		GridHistory.GetInstance().Clear();
@@ -267,20 +265,20 @@ public class InfiniteStageScreen : PlayScreen {
 	}
 
 	private void SetFailButtons(InfiniteStageFailPanelArrangement arrangement) {
-		Button button = arrangement.GetContineWithLifeButton();
-		button.onClick.AddListener(() => {
+		Button continueWithLifeButton = arrangement.GetContinueWithLifeButton();
+		continueWithLifeButton.onClick.AddListener(() => {
 			OnContinueWithLifeButtonPressed();
 		});
-		Button button2 = arrangement.GetChangeStageWithVideoButton();
-		button2.onClick.AddListener(() => {
+		Button changeStageWithVideoButton = arrangement.GetChangeStageWithVideoButton();
+		changeStageWithVideoButton.onClick.AddListener(() => {
 			OnChangeStageWithVideoButtonPressed();
 		});
-		Button button3 = arrangement.GetContinueWithVideoButton();
-		button3.onClick.AddListener(() => {
+		Button continueWithVideoButton = arrangement.GetContinueWithVideoButton();
+		continueWithVideoButton.onClick.AddListener(() => {
 			OnContinueWithVideoButtonPressed();
 		});
-		Button button4 = arrangement.GetGiveUpButton();
-		button4.onClick.AddListener(() => {
+		Button giveUpButton = arrangement.GetGiveUpButton();
+		giveUpButton.onClick.AddListener(() => {
 			OnGiveUpButtonPressed();
 		});
 	}
@@ -332,7 +330,7 @@ public class InfiniteStageScreen : PlayScreen {
 		AdfurikunMovieRewardManager.GetInstance().Play((isPlayed) => {
 			Sound.GetInstance().MuteBgm(SavableSingleton<GameSaveData>.Instance.muteBgm);
 			if(isPlayed) {
-				RessurectAndContinue();
+				ResurrectAndContinue();
 			}
 			else {
 				failPanelArrangement.DeactivateContinueWithVideoPanel();
@@ -340,7 +338,7 @@ public class InfiniteStageScreen : PlayScreen {
 		});
 	}
 
-	private void RessurectAndContinue() {
+	private void ResurrectAndContinue() {
 		failPanel.SetActive(false);
 		EffectManager.GetInstance().Reset();
 		int floor = this.stage.id;
@@ -388,13 +386,13 @@ public class InfiniteStageScreen : PlayScreen {
 	/// <summary>
 	/// Pops the element to twice its size in 0.2s, then settles it back to finalScale in 0.1s.
 	/// </summary>
-	protected void AnimateScaleTransform(RectTransform transform, float finalScale = 1.0f) {
-		if(transform == null) {
+	protected void AnimateScaleTransform(RectTransform target, float finalScale = 1.0f) {
+		if(target == null) {
 			return;
 		}
 		var seq = DOTween.Sequence();
-		seq.Append(transform.DOScale(new Vector3(finalScale * 2f, finalScale * 2f), 0.2f));
-		seq.Append(transform.DOScale(new Vector3(finalScale, finalScale), 0.1f));
+		seq.Append(target.DOScale(new Vector3(finalScale * 2f, finalScale * 2f), 0.2f));
+		seq.Append(target.DOScale(new Vector3(finalScale, finalScale), 0.1f));
 	}
 
 	public void GenMonster() {
@@ -416,10 +414,9 @@ public class InfiniteStageScreen : PlayScreen {
 		OnSet(screenData);
 	}
 
-	public void SkipFloor(int floor) {
+	public void SkipFloor(int floorOffset) {
 		EffectManager.GetInstance().Reset();
-		// The argument is an offset from the current floor, not a floor number.
-		InfiniteStageScreenData screenData = new InfiniteStageScreenData(this.stage.id + floor, -1, true, 0);
+		InfiniteStageScreenData screenData = new InfiniteStageScreenData(this.stage.id + floorOffset, -1, true, 0);
 		OnSet(screenData);
 	}
 }

@@ -32,13 +32,13 @@ public class InventoryScreen : SSController {
 		Vector3 scale = new Vector3(1, 1, 1);
 
 		foreach(GameObject itemPrefab in ScrollItemPrefabs) {
-			GameObject go7 = UnityEngine.Object.Instantiate(itemPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject scrollItem = UnityEngine.Object.Instantiate(itemPrefab, Vector3.zero, Quaternion.identity);
 
 			// Setting the parent keeps world position. Z and scale are reset afterwards so the
 			// items sit flat at their normal size in the list.
-			go7.transform.parent = content;
-			go7.GetComponent<RectTransform>().SetLocalPositionZ(0);
-			go7.GetComponent<RectTransform>().localScale = scale;
+			scrollItem.transform.parent = content;
+			scrollItem.GetComponent<RectTransform>().SetLocalPositionZ(0);
+			scrollItem.GetComponent<RectTransform>().localScale = scale;
 		}
 	}
 

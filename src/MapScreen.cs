@@ -23,7 +23,7 @@ public class MapScreen : SSController
 
 
     [SerializeField] private ScrollRect mapScrollRect;
-    private RectTransform mapScreollRectTransform;
+    private RectTransform mapScrollRectTransform;
     [SerializeField] private Canvas mapScrollRectCanvas;
     [SerializeField] private GameObject stages;
     [SerializeField] private GameObject[] stageClearImages;
@@ -46,7 +46,7 @@ public class MapScreen : SSController
 
         // Cached so SetPosition can read the viewport height without calling GetComponent on every
         // focus.
-        mapScreollRectTransform = mapScrollRect.GetComponent<RectTransform> ();
+        mapScrollRectTransform = mapScrollRect.GetComponent<RectTransform> ();
 
         // Built before the bundle callback so that FocusOn and UnlockStages can look up buttons by
         // stage number.
@@ -110,8 +110,8 @@ public class MapScreen : SSController
     {
         // Instantiated at a world position, then reparented with worldPositionStays false, so the
         // given position ends up as the local position under backgrounds.
-        GameObject groundObj = (GameObject)Instantiate(prefab, position, Quaternion.identity);
-        groundObj.transform.SetParent(backgrounds.transform, false);
+        GameObject backgroundObj = (GameObject)Instantiate(prefab, position, Quaternion.identity);
+        backgroundObj.transform.SetParent(backgrounds.transform, false);
     }
 
     private void createStageButtonDictionary()
@@ -343,7 +343,7 @@ public class MapScreen : SSController
 
         Rect contentRect = mapScrollRect.content.rect;
         float contentSizeY = contentRect.height;
-        float viewSizeY = mapScreollRectTransform.rect.height;
+        float viewSizeY = mapScrollRectTransform.rect.height;
         // hiddenSizeY is the scrollable range. It is zero when content fits the view, which makes
         // the division below non-finite.
         float hiddenSizeY = contentSizeY - viewSizeY;

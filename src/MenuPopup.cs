@@ -65,9 +65,9 @@ public class MenuPopup : SSController
         GetComponent<Button>();
         closeButton.onClick.AddListener(OnCloseButtonPressed);
 
-        Button exitButton = panelObj.transform.Find("BackgroundPanel/GiveUpButton").gameObject.
+        Button giveUpButton = panelObj.transform.Find("BackgroundPanel/GiveUpButton").gameObject.
         GetComponent<Button>();
-        exitButton.onClick.AddListener(OnGiveUpButtonPressed);
+        giveUpButton.onClick.AddListener(OnGiveUpButtonPressed);
 
         musicToggle = panelObj.transform.Find("BackgroundPanel/Music/MusicToggleButton").gameObject.
         GetComponent<Toggle>();

@@ -47,7 +47,7 @@ public class MonsterEggManager {
 		// monster data are not seen.
 		if (!bookMonstersInFloor.ContainsKey(floor))
 		{
-			List<BookMonster> bookMonsters = InitBookMostersInFloor (floor);
+			List<BookMonster> bookMonsters = InitBookMonstersInFloor (floor);
 			bookMonstersInFloor.Add (floor, bookMonsters);
 		}
 
@@ -59,7 +59,7 @@ public class MonsterEggManager {
 	/// </summary>
 	/// <returns>The book mosters in floor.</returns>
 	/// <param name="floor">Floor.</param>
-	private List<BookMonster> InitBookMostersInFloor(int floor) {
+	private List<BookMonster> InitBookMonstersInFloor(int floor) {
 
 		List<BookMonster> list = new List<BookMonster>();
 

@@ -7,7 +7,7 @@ public class PieceItem : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDra
 {
 
     public GridItemType type;
-	private PieceSystem pieceManager;
+	private PieceSystem pieceSystem;
 	private GridSystem gridSystem;
 	private StageProgressSystem stageProgressSystem;
 	private Monster monster;
@@ -22,7 +22,7 @@ public class PieceItem : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDra
 
 	private void Start(){
 		monster = GetComponent<Monster> ();
-		pieceManager = PieceSystem.GetInstance();
+		pieceSystem = PieceSystem.GetInstance();
 		gridSystem = GridSystem.GetInstance();
 		stageProgressSystem = StageProgressSystem.GetInstance ();
 	}
@@ -98,7 +98,7 @@ public class PieceItem : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDra
 			// The count drops only in the callback, after the grid has created its item, not at
 			// drop time.
 			gridSystem.CreateGridItemAt(type, this.transform.position, () => {
-				pieceManager.RemovePiece(type);
+				pieceSystem.RemovePiece(type);
             });
             // isDragging is cleared only when the return slide ends, so raycasts keep ignoring
             // this piece until it is back in the tray.
@@ -117,7 +117,7 @@ public class PieceItem : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDra
     /// over.
     /// </summary>
     private bool IsDraggable() {
-        if (pieceManager.GetCount (type) < 1 || gridSystem.IsBusy() || stageProgressSystem.IsOver()) {
+        if (pieceSystem.GetCount (type) < 1 || gridSystem.IsBusy() || stageProgressSystem.IsOver()) {
             return false;
         }
         return true;

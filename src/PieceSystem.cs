@@ -120,11 +120,11 @@ public class PieceSystem : MonoBehaviour {
         // The asset must be a prefab holding a RectTransform and a Monster, or the calls below
         // fail.
         var orig = (GameObject)AssetBundleLoader.GetInstance().LoadObject(name);
-        var obj = (GameObject)Instantiate(orig, anchoredPosition, Quaternion.identity);
-        var tra = obj.GetComponent<RectTransform>();
-        tra.SetParent(piecePanel.transform);
-        tra.anchoredPosition3D = anchoredPosition;
-        tra.localScale = scale;
+        var obj = Instantiate(orig, anchoredPosition, Quaternion.identity);
+        var rectTransform = obj.GetComponent<RectTransform>();
+        rectTransform.SetParent(piecePanel.transform);
+        rectTransform.anchoredPosition3D = anchoredPosition;
+        rectTransform.localScale = scale;
         return obj.GetComponent<Monster>();
     }
 
@@ -513,22 +513,20 @@ public class PieceSystem : MonoBehaviour {
 		monsterB4Monster.gameObject.SetActive (enablePieces [7]);
 		monsterB4CountText.gameObject.SetActive (enablePieces [7]);
 
-		int aginDivision = REFERENCE_RESOLUTION_WIDTH / 2;
+		int halfWidth = REFERENCE_RESOLUTION_WIDTH / 2;
 		// A group with no enabled piece lays out nothing. With three A pieces each slot is
 		// 540 / 3 = 180 wide.
-		int aDivisionWidth = aginDivision / Mathf.Max(1, enableMonsterAMonsters.Count);
-		int bDivisionWidth = aginDivision / Mathf.Max(1, enableMonsterBMonsters.Count);
+		int aDivisionWidth = halfWidth / Mathf.Max(1, enableMonsterAMonsters.Count);
+		int bDivisionWidth = halfWidth / Mathf.Max(1, enableMonsterBMonsters.Count);
 		for (int i = 0; i < enableMonsterAMonsters.Count; i++) {
 			RectTransform monsterTransform = enableMonsterAMonsters [i].GetComponent<RectTransform>();
 			RectTransform countTextTransform = enableMonsterACountTexts [i].GetComponent<RectTransform>();
-			// 540 = REFERENCE_RESOLUTION_WIDTH / 2
-			monsterTransform.anchoredPosition = new Vector2(aDivisionWidth * i + aDivisionWidth / 2 - 540, -755);
-			countTextTransform.anchoredPosition = new Vector2(aDivisionWidth * i + aDivisionWidth / 2 - 540, -943);
+			monsterTransform.anchoredPosition = new Vector2(aDivisionWidth * i + aDivisionWidth / 2 - halfWidth, -755);
+			countTextTransform.anchoredPosition = new Vector2(aDivisionWidth * i + aDivisionWidth / 2 - halfWidth, -943);
 		}
 		for (int i = 0; i < enableMonsterBMonsters.Count; i++) {
 			RectTransform monsterTransform = enableMonsterBMonsters [i].GetComponent<RectTransform>();
 			RectTransform countTextTransform = enableMonsterBCountTexts [i].GetComponent<RectTransform>();
-			// 540 = REFERENCE_RESOLUTION_WIDTH / 2
 			monsterTransform.anchoredPosition = new Vector2(bDivisionWidth * i + bDivisionWidth / 2, -755);
 			countTextTransform.anchoredPosition = new Vector2(bDivisionWidth * i + bDivisionWidth / 2, -943);
 		}

@@ -127,7 +127,7 @@ public class PlayScreen : SSController
 
     protected GameObject ApplyResultPanel(GameObject prefab, Vector3 position)
     {
-        GameObject instance = Instantiate(prefab, position, Quaternion.identity) as GameObject;
+        GameObject instance = Instantiate(prefab, position, Quaternion.identity);
         instance.transform.SetParent(resultPanels.transform, false);
 
         return instance;
@@ -163,7 +163,7 @@ public class PlayScreen : SSController
             gridSystem.onGridItemPlacedStart += stageProgressSystem.OnGridItemPlacedStart;
             gridSystem.onGridItemPlacedEnd += stageProgressSystem.OnGridItemPlacedEnd;
             stageProgressSystem.onStageOver += OnStageOver;
-            stageProgressSystem.onPlacedCountChaged += OnPlacedCountChaged;
+            stageProgressSystem.onPlacedCountChanged += OnPlacedCountChanged;
         }
 
         SoundManager.GetInstance().PlayStage();
@@ -177,7 +177,7 @@ public class PlayScreen : SSController
         AnalyticsManager.GetInstance().StartedStage(newStage.id);
 
         // These sync calls run before progress loads the new stage, so button states may reflect
-        // the old placed count until OnPlacedCountChaged fires.
+        // the old placed count until OnPlacedCountChanged fires.
         SyncRewindItemCount();
         SyncHintItemCount();
 
@@ -264,14 +264,14 @@ public class PlayScreen : SSController
         }
     }
 
-    protected void OnPlacedCountChaged(int restPlacedCount)
+    protected void OnPlacedCountChanged(int restPlacedCount)
     {
         restPlaceCountText.rectTransform.localScale = new Vector3(0.8f , 0.8f , 1f);
         restPlaceCountText.color = new Color(1f , 1f , 1f , 0f);
         restPlaceCountText.text = restPlacedCount.ToString();
         // テキストのスケールと透明度を活性にしていく
         // スケールバウンド
-        Sequence quaSeqOut = DOTween.Sequence ().Append (restPlaceCountText.rectTransform.DOScale (1 , 0.8f))
+        DOTween.Sequence ().Append (restPlaceCountText.rectTransform.DOScale (1 , 0.8f))
         // フェードイン
         .Join (restPlaceCountText.DOColor (new Color (1f , 1f , 1f , 1f) , 0.8f));
 
@@ -395,13 +395,13 @@ public class PlayScreen : SSController
                   , null
                   , ( SSController ctrl ) =>
                   {
-                      MovieRewardPopup menuPopup = ( MovieRewardPopup )ctrl;
-                      menuPopup.onMovieRewardWatched += OnMovieRewardWatched;
+                      MovieRewardPopup movieRewardPopup = ( MovieRewardPopup )ctrl;
+                      movieRewardPopup.onMovieRewardWatched += OnMovieRewardWatched;
                   }
                   , ( SSController ctrl ) =>
                   {
-                      MovieRewardPopup menuPopup = ( MovieRewardPopup )ctrl;
-                      menuPopup.onMovieRewardWatched -= OnMovieRewardWatched;
+                      MovieRewardPopup movieRewardPopup = ( MovieRewardPopup )ctrl;
+                      movieRewardPopup.onMovieRewardWatched -= OnMovieRewardWatched;
                   }
                 );
             }
@@ -480,7 +480,7 @@ public class PlayScreen : SSController
         for (int i = 0; i < typesLength; i++)
         {
             int reversePos = typesLength - i - 1;
-            int row = (int)Math.Floor((double)(reversePos / gridSystem.columnCount * 1.0f));
+            int row = (int)Math.Floor(reversePos / gridSystem.columnCount * 1.0f);
             int column = i % gridSystem.columnCount;
             int typePos = row * gridSystem.columnCount + column;
             newTypes[i] = types[typePos];
@@ -659,9 +659,7 @@ public class PlayScreen : SSController
 
         yield return new WaitForEndOfFrame();
 
-        var number = stage.id;
-
-        var message = String.Format("Cleared stage {0} !! #monster_sandwich ", number);
+        var message = String.Format("Cleared stage {0} !! #monster_sandwich ", stage.id);
         var url = "http://monster-sandwich.example/";
 
         SocialConnector.Share(message, url, filePath);

@@ -12,7 +12,7 @@ public class StageProgressSystem : MonoBehaviour
     public delegate void PlacedCountChangedDelegate(int restPlacedCount);
 
     public StageOverDelegate onStageOver;
-    public PlacedCountChangedDelegate onPlacedCountChaged;
+    public PlacedCountChangedDelegate onPlacedCountChanged;
 
     private GridSystem gridSystem;
     private PieceSystem pieceSystem;
@@ -86,10 +86,10 @@ public class StageProgressSystem : MonoBehaviour
 
     private void NotifyPlacedCount()
     {
-        if (onPlacedCountChaged != null)
+        if (onPlacedCountChanged != null)
         {
             int rest = maxPlaceCount - placedCount;
-            onPlacedCountChaged(limitPlacements ? rest : System.Math.Max(0, rest));
+            onPlacedCountChanged(limitPlacements ? rest : System.Math.Max(0, rest));
         }
     }
 
