@@ -30,27 +30,27 @@ public class AppNewVersionPopup : SSController {
 		// base.Start runs only after the bundle has loaded and the panel exists, so the
 		// controller's own start logic never sees a missing panel or animator.
 		StartCoroutine(AssetBundleLoader.GetInstance().WhenLoaded(AssetBundleLoader.AssetType.Map, () => {
-			LoadQuitPanel();
-			// Set after LoadQuitPanel so OnSetWaitLoaded cannot reach SetBool before the animator
+			LoadAppNewVersionPanel();
+			// Set after LoadAppNewVersionPanel so OnSetWaitLoaded cannot reach SetBool before the animator
 			// is assigned.
 			isAssetBundleLoaded = true;
 			base.Start();
 		}));
 	}
 
-	private void LoadQuitPanel() {
-		GameObject quitPanel = (GameObject) AssetBundleLoader.GetInstance().LoadObject("AppNewVersionPanel");
-		GameObject quitPanelInstantiate = (GameObject) Instantiate(quitPanel, new Vector3(0, 0, 0), Quaternion.identity);
-		quitPanelInstantiate.transform.SetParent(canvas.transform, false);
+	private void LoadAppNewVersionPanel() {
+		GameObject panelPrefab = (GameObject) AssetBundleLoader.GetInstance().LoadObject("AppNewVersionPanel");
+		GameObject panel = Instantiate(panelPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+		panel.transform.SetParent(canvas.transform, false);
 
 		// Takes the first Animator under the canvas, so the loaded panel is assumed to be the only
 		// one that has one.
 		popupAnimationController = canvas.GetComponentInChildren<Animator>();
 
-		var closeButton = quitPanelInstantiate.transform.Find("BackgroundPanel/CloseButton").gameObject.GetComponent<Button>();
+		var closeButton = panel.transform.Find("BackgroundPanel/CloseButton").gameObject.GetComponent<Button>();
 		closeButton.onClick.AddListener(OnCloseButtonPressed);
 
-		var okButton = quitPanelInstantiate.transform.Find("BackgroundPanel/OkButton").gameObject.GetComponent<Button>();
+		var okButton = panel.transform.Find("BackgroundPanel/OkButton").gameObject.GetComponent<Button>();
 		okButton.onClick.AddListener(OnOkButtonPressed);
 	}
 

@@ -55,7 +55,7 @@ public class DailyRewardPopup : SSController
     private void LoadDailyRewardPanel()
     {
         GameObject dailyRewardPanelObject = (GameObject)AssetBundleLoader.GetInstance().LoadObject("DailyRewardPanel");
-        var obj = (GameObject)Instantiate(dailyRewardPanelObject, new Vector3(0f, 0f, 0f), Quaternion.identity);
+        var obj = Instantiate(dailyRewardPanelObject, new Vector3(0f, 0f, 0f), Quaternion.identity);
         obj.transform.SetParent(canvas.transform, false);
 
         // Takes the first Animator under the canvas, which is expected to be on the panel just

@@ -13,7 +13,7 @@ public class MovieRewardPopup : SSController
 
     [SerializeField]
     GameObject canvas = null;
-    Button playButton1;
+    Button playButton;
     Animator popupAnimationController;
     bool isAssetBundleLoaded;
 
@@ -31,7 +31,7 @@ public class MovieRewardPopup : SSController
     {
         StartCoroutine(AssetBundleLoader.GetInstance().LoadAsset(AssetBundleLoader.AssetType.Play));
         StartCoroutine(AssetBundleLoader.GetInstance().WhenLoaded(AssetBundleLoader.AssetType.Play, () => {
-            LoadNoLifePanel();
+            LoadMovieRewardPanel();
 
             isAssetBundleLoaded = true;
             // base.Start is held back until the panel exists, so the base controller never starts
@@ -40,17 +40,17 @@ public class MovieRewardPopup : SSController
         }));
 	}
 
-    void LoadNoLifePanel()
+    void LoadMovieRewardPanel()
     {
         GameObject panel = (GameObject)AssetBundleLoader.GetInstance().LoadObject("MovieRewardPanel");
-        GameObject go = (GameObject)Instantiate(panel, new Vector3(0, 0, 0), Quaternion.identity);
+        GameObject go = Instantiate(panel, new Vector3(0, 0, 0), Quaternion.identity);
         go.transform.SetParent(canvas.transform, false);
         popupAnimationController = canvas.GetComponentInChildren<Animator>();
         Button closeButton = go.transform.Find("BackgroundPanel/CloseButton").gameObject.GetComponent<Button>();
         closeButton.onClick.AddListener(OnCloseButtonPressed);
 
-        playButton1 = go.transform.Find("BackgroundPanel/PlayButton").gameObject.GetComponent<Button>();
-        playButton1.onClick.AddListener(OnPlayButtonPressed);
+        playButton = go.transform.Find("BackgroundPanel/PlayButton").gameObject.GetComponent<Button>();
+        playButton.onClick.AddListener(OnPlayButtonPressed);
     }
 
     public override void OnStartWithoutSceneManager()
@@ -90,7 +90,7 @@ public class MovieRewardPopup : SSController
             {
                 // The play button is hidden before the reward callback runs, so the same popup
                 // cannot grant a second reward while it closes.
-                playButton1.gameObject.SetActive(false);
+                playButton.gameObject.SetActive(false);
 
                 if (onMovieRewardWatched != null)
                 {

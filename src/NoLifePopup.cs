@@ -49,7 +49,7 @@ public class NoLifePopup : SSController
     void LoadNoLifePanel()
     {
         GameObject panel = (GameObject)AssetBundleLoader.GetInstance().LoadObject("NoLifePanel");
-        GameObject go = (GameObject)Instantiate(panel, new Vector3(0, 0, 0), Quaternion.identity);
+        GameObject go = Instantiate(panel, new Vector3(0, 0, 0), Quaternion.identity);
         go.transform.SetParent(canvas.transform, false);
         popupAnimationController = canvas.GetComponentInChildren<Animator>();
         Button closeButton = go.transform.Find("BackgroundPanel/CloseButton").gameObject.GetComponent<Button>();
@@ -173,9 +173,7 @@ public class NoLifePopup : SSController
 
     public void RecoverButton()
     {
-        Button button = recoverButton;
-        GameObject recoverObject = button.gameObject;
-        recoverObject.SetActive(false);
+        recoverButton.gameObject.SetActive(false);
         Notification();
     }
 

@@ -46,17 +46,17 @@ public class QuitPopup : SSController
     private void LoadQuitPanel()
     {
         var prefab = AssetBundleLoader.GetInstance().LoadObject("QuitPanel");
-        GameObject instance = Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-        instance.transform.SetParent(canvas.transform, false);
+        GameObject quitPanel = Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+        quitPanel.transform.SetParent(canvas.transform, false);
         // The Animator is looked up under the whole canvas, so it assumes the panel's Animator is
         // the first one found there.
         popupAnimationController = canvas.GetComponentInChildren<Animator>();
 
-        var closeButton = instance.transform.Find("BackgroundPanel/CloseButton").gameObject.GetComponent<Button>();
+        var closeButton = quitPanel.transform.Find("BackgroundPanel/CloseButton").gameObject.GetComponent<Button>();
         closeButton.onClick.AddListener(OnCloseButtonPressed);
 
-        var giveUpButton = instance.transform.Find("BackgroundPanel/QuitButton").gameObject.GetComponent<Button>();
-        giveUpButton.onClick.AddListener(OnGiveUpButtonPressed);
+        var quitButton = quitPanel.transform.Find("BackgroundPanel/QuitButton").gameObject.GetComponent<Button>();
+        quitButton.onClick.AddListener(OnGiveUpButtonPressed);
     }
 
     public override void OnStartWithoutSceneManager()

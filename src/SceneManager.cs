@@ -25,7 +25,7 @@ public class SceneManager : SSSceneManager {
 
 		Application.targetFrameRate = 30;
 
-        bool caller = Manager.Instance.Initialize(false);
+        Manager.Instance.Initialize(false);
 
         DG.Tweening.DOTween.Init (false, true, DG.Tweening.LogBehaviour.ErrorsOnly);
 
@@ -48,7 +48,6 @@ public class SceneManager : SSSceneManager {
 
 		yield return null;
 
-		AssetBundleLoader loader = AssetBundleLoader.GetInstance ();
 		AssetBundleLoader.AssetType[] assetTypes = {
 			AssetBundleLoader.AssetType.Title,
 		};

@@ -28,13 +28,13 @@ public class TitleScreen : SSController {
 	}
 	
 	private void ApplyTitleImage(GameObject prefab, Vector3 position) {
-		GameObject image = (GameObject)Instantiate (prefab, position, Quaternion.identity);
+		GameObject image = Instantiate (prefab, position, Quaternion.identity);
 		image.transform.SetParent (canvas.transform, false);
 	}
 	
 	private void LoadPlayButton () {
 		GameObject playButtonPrefab = (GameObject)AssetBundleLoader.GetInstance ().LoadObject ("PlayButton");
-		GameObject playButton = (GameObject)Instantiate (playButtonPrefab, new Vector3(0, -260, 0), Quaternion.identity);
+		GameObject playButton = Instantiate (playButtonPrefab, new Vector3(0, -260, 0), Quaternion.identity);
 		playButton.transform.SetParent (canvas.transform, false);
 		
 		Button button = playButton.GetComponentInChildren<Button> ();

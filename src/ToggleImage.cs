@@ -6,8 +6,8 @@ public class ToggleImage : MonoBehaviour {
     public Graphic offGraphic;
 
     void Start() {
-        var t = GetComponent<Toggle>();
-        t.onValueChanged.AddListener((value) =>
+        var toggle = GetComponent<Toggle>();
+        toggle.onValueChanged.AddListener((value) =>
         {
             OnValueChanged(value);
         });
@@ -15,7 +15,7 @@ public class ToggleImage : MonoBehaviour {
         // Listeners fire only on later changes, so the initial state is applied here. offGraphic
         // shows only while the toggle is off.
         if(offGraphic != null) {
-            offGraphic.enabled = !t.isOn;
+            offGraphic.enabled = !toggle.isOn;
         }
     }
 
