@@ -17,7 +17,7 @@ public class AssetBundleImageLocalizer : MonoBehaviour
         // null.
         StartCoroutine(AssetBundleLoader.GetInstance().WhenLoaded(loadAssetType, () =>
         {
-            this.LoadTitleImage();
+            this.LoadImage();
         }));
     }
 
@@ -26,7 +26,7 @@ public class AssetBundleImageLocalizer : MonoBehaviour
     /// The asset must be a Sprite or a Texture2D; any other type fails the cast, and a missing name
     /// throws KeyNotFoundException.
     /// </summary>
-    void LoadTitleImage()
+    void LoadImage()
     {
         Object imageObject = AssetBundleLoader.GetInstance().LoadObject(imageAssetName);
 

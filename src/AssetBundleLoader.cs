@@ -404,14 +404,14 @@ public class AssetBundleLoader : MonoBehaviour
             yield return StartCoroutine(LoadObject("sandwich", assetName));
         }
 
-        var mapAssetNames2 = new string[]
+        var stageButtonAssetNames = new string[]
         {
             "StageButtonA",
             "StageButtonB",
             "StageButtonC"
         };
 
-        foreach (var assetName in mapAssetNames2)
+        foreach (var assetName in stageButtonAssetNames)
         {
             yield return StartCoroutine(LoadObject("sandwich", assetName));
         }
@@ -428,12 +428,12 @@ public class AssetBundleLoader : MonoBehaviour
         {
             yield return StartCoroutine(LoadObject("sandwich", assetName));
         }
-        var clearAssetNames = new string[] {
+        var localizeAssetNames = new string[] {
             "ClearImage",
             "InfiniteStageExplanation"
         };
 
-        foreach (var assetName in clearAssetNames)
+        foreach (var assetName in localizeAssetNames)
         {
             yield return StartCoroutine(LoadObject("localize", assetName));
         }
@@ -461,13 +461,13 @@ public class AssetBundleLoader : MonoBehaviour
 
         // Both singletons must be ready before this runs.
         var ownedMonsterIds = SavableSingleton<BookSaveData>.Instance.GetOwnedMonsterIds();
-        var resourceNames = BookMonsterManager.GetInstance().GetAssetBundleResrouceNamesByMonsterIds(ownedMonsterIds);
+        var resourceNames = BookMonsterManager.GetInstance().GetAssetBundleResourceNamesByMonsterIds(ownedMonsterIds);
         foreach (var assetName in resourceNames)
         {
             yield return StartCoroutine(LoadObject("book", assetName));
         }
 
-        var titleAssetNames = new string[] {
+        var bookAssetNames = new string[] {
             "BookBackground",
             "EggSmall",
             "EggExplodeEffect",
@@ -477,7 +477,7 @@ public class AssetBundleLoader : MonoBehaviour
             "MenuBookPanel"
         };
 
-        foreach (var assetName in titleAssetNames)
+        foreach (var assetName in bookAssetNames)
         {
             yield return StartCoroutine(LoadObject("book", assetName));
         }
@@ -505,13 +505,13 @@ public class AssetBundleLoader : MonoBehaviour
         }
         yield return StartCoroutine(request);
 
-        var prefab = request.GetAsset<UnityEngine.Object>();
-        if (prefab == null)
+        var asset = request.GetAsset<UnityEngine.Object>();
+        if (asset == null)
         {
             yield break;
         }
 
-        objectsInAssetBundle[assetName] = prefab;
+        objectsInAssetBundle[assetName] = asset;
     }
 
     /// <summary>

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class BookGrid : MonoBehaviour
 {
     public const string EGG_SPRITE_NAME = "EggSmall";
-    public delegate void BookMonsterPressed (BookGrid grid,BookMonsterSaveData d);
+    public delegate void BookMonsterPressed (BookGrid grid,BookMonsterSaveData saveData);
     public BookMonsterPressed bookMonsterPressed;
     /// <summary>
     /// Shared across all cells so the egg sprite is loaded from the asset bundle only once.
@@ -34,8 +34,8 @@ public class BookGrid : MonoBehaviour
     /// Setting the data always redraws the cell, so a null argument turns it into an empty black
     /// slot.
     /// </summary>
-    public void SetBookMonsterSaveData (BookMonsterSaveData d) {
-        bookMonsterSaveData = d;
+    public void SetBookMonsterSaveData (BookMonsterSaveData saveData) {
+        bookMonsterSaveData = saveData;
         Invalidate ();
     }
 

@@ -135,8 +135,7 @@ public class BookMonsterLocalizedTextManager
         foreach (string key in json.Keys)
         {
             TextData textData = new TextData();
-            // The text field's JSON key is "Text", the same string as the folder constant.
-            textData.text = (string)json[key][RESOURCES_TEXT_PATH];
+            textData.text = (string)json[key]["Text"];
             textData.size = (int)json[key]["Size"];
             if (json[key].Keys.Contains("LineSpace"))
             {
@@ -148,9 +147,9 @@ public class BookMonsterLocalizedTextManager
             }
             if (json[key].Keys.Contains("HorizontalWrap"))
             {
-                string horizontalWrapMod = (string)json[key]["HorizontalWrap"];
+                string horizontalWrap = (string)json[key]["HorizontalWrap"];
                 // Only the exact value "Wrap" wraps; any other value overflows.
-                if(horizontalWrapMod == "Wrap") {
+                if(horizontalWrap == "Wrap") {
                     textData.horizontalWrapMode = HorizontalWrapMode.Wrap;
                 } else {
                     textData.horizontalWrapMode = HorizontalWrapMode.Overflow;

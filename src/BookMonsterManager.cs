@@ -44,19 +44,19 @@ public class BookMonsterManager
         if (bookMonsters == null) {
             bookMonsters = new Dictionary<int,BookMonster>();
             // The asset is stored encrypted and must be decrypted before it parses as JSON.
-            var stagesTextAsset = Resources.Load ("MasterData/book_monsters") as TextAsset;
-            var encrptedText = stagesTextAsset.text;
-            var jsonText = SimpleEncryption.DecryptString (encrptedText);
-            ConvertStages (jsonText);            
+            var bookMonstersTextAsset = Resources.Load ("MasterData/book_monsters") as TextAsset;
+            var encryptedText = bookMonstersTextAsset.text;
+            var jsonText = SimpleEncryption.DecryptString (encryptedText);
+            ConvertBookMonsters (jsonText);            
         }
     }
 
-    private void ConvertStages(string jsonText) {
-        var stages = JsonMapper.ToObject<List<BookMonster>>(jsonText);
+    private void ConvertBookMonsters(string jsonText) {
+        var monsters = JsonMapper.ToObject<List<BookMonster>>(jsonText);
 
-        foreach (var stage in stages) {
+        foreach (var monster in monsters) {
             // Add throws on a duplicate id, so every id in the master data must be unique.
-            bookMonsters.Add (stage.id, stage);
+            bookMonsters.Add (monster.id, monster);
         }
     }
 
@@ -72,16 +72,16 @@ public class BookMonsterManager
     /// The floor argument is ignored; the egg is uniformly one of ids 1 to 30, since the upper
     /// bound of the int Range is exclusive, so those ids must exist.
     /// </summary>
-    public BookMonster GetEgg(int inifiniteStageFloor) {
-        int rnd = UnityEngine.Random.Range(1, 31);
-        return GetBookMonster(rnd);
+    public BookMonster GetEgg(int infiniteStageFloor) {
+        int monsterId = UnityEngine.Random.Range(1, 31);
+        return GetBookMonster(monsterId);
     }
 
     /// <summary>
     /// Returns three names per id in the order name image, image, large image; an unknown id
     /// throws.
     /// </summary>
-    public string[] GetAssetBundleResrouceNamesByMonsterIds(int[] monsterIds) {
+    public string[] GetAssetBundleResourceNamesByMonsterIds(int[] monsterIds) {
         var assetBundleResourceNames = new List<string>();
         foreach (var id in monsterIds) {
             var bookMonster = bookMonsters[id];

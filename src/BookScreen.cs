@@ -37,7 +37,7 @@ public class BookScreen : SSController {
     private Button eggTapButton;
     private EggTapAnimation eggTapAnimation;
     private EggOpenAnimation eggOpenAnimation;
-    private EggExploadAnimation eggExploadAnimation;
+    private EggExploadAnimation eggExplodeAnimation;
     private EggTwinkleAnimation eggTwinkleAnimation1;
     private EggTwinkleAnimation eggTwinkleAnimation2;
     private EggTwinkleAnimation eggTwinkleAnimation3;
@@ -66,9 +66,9 @@ public class BookScreen : SSController {
             CreateEggTapEffect();
             CreateEggOpenEffect();
             CreateEggExplodeEffect();
-            CreateEggTwinkeEffect1();
-            CreateEggTwinkeEffect2();
-            CreateEggTwinkeEffect3();
+            CreateEggTwinkleEffect1();
+            CreateEggTwinkleEffect2();
+            CreateEggTwinkleEffect3();
 
             base.Start();
         }));
@@ -77,7 +77,7 @@ public class BookScreen : SSController {
     private void CreateEggTapEffect()
     {
         GameObject eggTapEffectObject = (GameObject)AssetBundleLoader.GetInstance().LoadObject("EggTapEffect");
-        var obj = (GameObject)Instantiate(eggTapEffectObject, new Vector3(30, 609, 0), Quaternion.identity);
+        var obj = Instantiate(eggTapEffectObject, new Vector3(30, 609, 0), Quaternion.identity);
         obj.transform.SetParent(effectPanel.transform, false);
         eggTapAnimation = obj.GetComponent<EggTapAnimation>();
         // The tap effect object carries its own Button, so tapping the egg animation triggers
@@ -89,7 +89,7 @@ public class BookScreen : SSController {
     private void CreateEggOpenEffect()
     {
         GameObject eggOpenEffectObject = (GameObject)AssetBundleLoader.GetInstance().LoadObject("EggOpenEffect");
-        var obj = (GameObject)Instantiate(eggOpenEffectObject, new Vector3(30, 600, 0), Quaternion.identity);
+        var obj = Instantiate(eggOpenEffectObject, new Vector3(30, 600, 0), Quaternion.identity);
         obj.transform.SetParent(effectPanel.transform, false);
         eggOpenAnimation = obj.GetComponent<EggOpenAnimation>();
     }
@@ -97,31 +97,31 @@ public class BookScreen : SSController {
     private void CreateEggExplodeEffect()
     {
         GameObject eggExplodeEffectObject = (GameObject)AssetBundleLoader.GetInstance().LoadObject("EggExplodeEffect");
-        var obj = (GameObject)Instantiate(eggExplodeEffectObject, new Vector3(0, 600, 0), Quaternion.identity);
+        var obj = Instantiate(eggExplodeEffectObject, new Vector3(0, 600, 0), Quaternion.identity);
         obj.transform.SetParent(effectPanel.transform, false);
-        eggExploadAnimation = obj.GetComponent<EggExploadAnimation>();
+        eggExplodeAnimation = obj.GetComponent<EggExploadAnimation>();
     }
 
-    private void CreateEggTwinkeEffect1()
+    private void CreateEggTwinkleEffect1()
     {
         GameObject eggTwinkleEffect = (GameObject)AssetBundleLoader.GetInstance().LoadObject("EggTwinkleEffect");
-        var obj = (GameObject)Instantiate(eggTwinkleEffect, new Vector3(-113, 528, 0), Quaternion.identity);
+        var obj = Instantiate(eggTwinkleEffect, new Vector3(-113, 528, 0), Quaternion.identity);
         obj.transform.SetParent(effectPanel.transform, false);
         eggTwinkleAnimation1 = obj.GetComponent<EggTwinkleAnimation>();
     }
 
-    private void CreateEggTwinkeEffect2()
+    private void CreateEggTwinkleEffect2()
     {
         GameObject eggTwinkleEffect = (GameObject)AssetBundleLoader.GetInstance().LoadObject("EggTwinkleEffect");
-        var obj = (GameObject)Instantiate(eggTwinkleEffect, new Vector3(-105, 758, 0), Quaternion.identity);
+        var obj = Instantiate(eggTwinkleEffect, new Vector3(-105, 758, 0), Quaternion.identity);
         obj.transform.SetParent(effectPanel.transform, false);
         eggTwinkleAnimation2 = obj.GetComponent<EggTwinkleAnimation>();
     }
 
-    private void CreateEggTwinkeEffect3()
+    private void CreateEggTwinkleEffect3()
     {
         GameObject eggTwinkleEffect = (GameObject)AssetBundleLoader.GetInstance().LoadObject("EggTwinkleEffect");
-        var obj = (GameObject)Instantiate(eggTwinkleEffect, new Vector3(121, 706, 0), Quaternion.identity);
+        var obj = Instantiate(eggTwinkleEffect, new Vector3(121, 706, 0), Quaternion.identity);
         obj.transform.SetParent(effectPanel.transform, false);
         eggTwinkleAnimation3 = obj.GetComponent<EggTwinkleAnimation>();
     }
@@ -403,9 +403,9 @@ public class BookScreen : SSController {
     private IEnumerator StartExplode()
     {
         yield return new WaitForSeconds(1.0f);
-        eggExploadAnimation.Play();
+        eggExplodeAnimation.Play();
         yield return new WaitForSeconds(0.5f);
-        eggExploadAnimation.Idle();
+        eggExplodeAnimation.Idle();
     }
 
     private IEnumerator StartTwinkle1()

@@ -20,12 +20,12 @@ public class DigitsManager : MonoBehaviour {
 	//表示に使う値を渡して数値表示オブジェクトを生成、指定の親オブジェクトを親に設定する
 	public void setDigits(RectTransform panel,int value){
 
-		GameObject[] obj = instantiateDigits(value);
+		GameObject[] digitObjects = instantiateDigits(value);
 
-		foreach(GameObject img in obj){
+		foreach(GameObject digitObject in digitObjects){
 			// false keeps each prefab's local position, rotation and scale instead of its world
 			// placement.
-			img.transform.SetParent(panel,false);
+			digitObject.transform.SetParent(panel,false);
 		}
 	}
 
@@ -43,10 +43,10 @@ public class DigitsManager : MonoBehaviour {
 
 			// Digits come out lowest first and fill the array from the end. For 305: 5, 0, 3 go to
 			// slots 2, 1, 0.
-			int target = value % 10;
+			int digit = value % 10;
 			value /= 10;
 
-			result[digitNum - i - 1] = Instantiate(digitPrefabs[target]);
+			result[digitNum - i - 1] = Instantiate(digitPrefabs[digit]);
 		}
 
 		//生成した数値表示オブジェクト配列を返す

@@ -17,10 +17,9 @@ public class EggOpenAnimation: MonoBehaviour
     }
 
     /// <summary>
-    /// The field is named hashShake but holds the EggOpen state; the names must match states in the
-    /// controller.
+    /// The names must match states in the controller.
     /// </summary>
-    static readonly int hashShake = Animator.StringToHash("EggOpen");
+    static readonly int hashOpen = Animator.StringToHash("EggOpen");
     static readonly int hashIdle = Animator.StringToHash("Idle");
 
     /// <summary>
@@ -28,7 +27,7 @@ public class EggOpenAnimation: MonoBehaviour
     /// </summary>
     public void Play()
     {
-        Animator.Play(hashShake);
+        Animator.Play(hashOpen);
     }
 
     public void Idle()

@@ -17,10 +17,9 @@ public class EggTapAnimation: MonoBehaviour
     }
 
     /// <summary>
-    /// The field is named hashShake but holds the EggTap state; the strings must match the
-    /// controller's state names.
+    /// The strings must match the controller's state names.
     /// </summary>
-    static readonly int hashShake = Animator.StringToHash("EggTap");
+    static readonly int hashTap = Animator.StringToHash("EggTap");
     static readonly int hashIdle = Animator.StringToHash("Idle");
 
     /// <summary>
@@ -28,7 +27,7 @@ public class EggTapAnimation: MonoBehaviour
     /// </summary>
     public void Play()
     {
-        Animator.Play(hashShake);
+        Animator.Play(hashTap);
     }
 
     public void Idle()

@@ -428,8 +428,7 @@ public class GameSaveData : SavableSingleton<GameSaveData>
         var textAsset = Resources.Load("AppVersionIdentifier") as TextAsset;
         // A missing resource gives an empty identifier rather than null, so comparisons never see
         // null from this method.
-        string fuzzRemoved = (textAsset != null) ? textAsset.text.Trim() : string.Empty;
-        return fuzzRemoved ?? string.Empty;
+        return (textAsset != null) ? textAsset.text.Trim() : string.Empty;
     }
 
     public void UpdateVersion() {

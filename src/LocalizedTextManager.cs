@@ -143,9 +143,7 @@ public class LocalizedTextManager
 		{
 			TextData textData = new TextData();
 
-			// The text lives under a field literally named "Text", reusing the folder constant as
-			// the JSON field name.
-			textData.text = (string)jsonData[textKey.ToString()][RESOURCES_TEXT_PATH];
+			textData.text = (string)jsonData[textKey.ToString()]["Text"];
 			textData.size = (int)jsonData[textKey.ToString()]["Size"];
 
 			if (jsonData[textKey.ToString()].Keys.Contains("LineSpace"))

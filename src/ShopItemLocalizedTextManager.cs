@@ -119,7 +119,7 @@ public class ShopItemLocalizedTextManager
         {
             TextData textData = new TextData();
 
-            textData.text = (string)jsonData[key][RESOURCES_TEXT_PATH];
+            textData.text = (string)jsonData[key]["Text"];
             textData.size = (int)jsonData[key]["Size"];
 
             if (jsonData[key].Keys.Contains("LineSpace"))

@@ -48,13 +48,13 @@ public class StageManager
         return JsonMapper.ToObject<List<T>>(jsonText);
     }
 
-    private static Dictionary<int, T> ToDictionary<T>(List<T> items, Func<T, int> id)
+    private static Dictionary<int, T> ToDictionary<T>(List<T> items, Func<T, int> getId)
     {
         var dictionary = new Dictionary<int, T>();
         foreach (var item in items)
         {
             // Add throws on a duplicate id, so every id in the master data must be unique.
-            dictionary.Add(id(item), item);
+            dictionary.Add(getId(item), item);
         }
         return dictionary;
     }

@@ -69,7 +69,7 @@ public class BookTests : SceneTest
         Prefab<EggExploadAnimation>("EggExplodeEffect", "book");
         Prefab<EggTwinkleAnimation>("EggTwinkleEffect", "book");
         GameObject cellPrefab = Prefab<BookGrid>("BookMonster", "none");
-        foreach (string image in BookMonsterManager.GetInstance().GetAssetBundleResrouceNamesByMonsterIds(new[] { 1, 2, 3 }))
+        foreach (string image in BookMonsterManager.GetInstance().GetAssetBundleResourceNamesByMonsterIds(new[] { 1, 2, 3 }))
         {
             ServeTexture(image, "book");
         }
